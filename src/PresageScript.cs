@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class PresageScript : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		// Initialize must run before Start, and both before an ad is requested.
+		WPresage.Initialize();	
+		Debug.Log("----------------------- INIT -----------------------");		
+		WPresage.Start();
+		Debug.Log("----------------------- START -----------------------");		
+		WPresage.WHandler __handler = new WHandlerImpl();		
+		Debug.Log("----------------------- CREATE -----------------------");
+		Debug.Log("----------------------- " + __handler + "-----------------------");
+		// Requests an interstitial; the handler only logs whether an ad was found.
+		WPresage.AdToServe("interstitial", __handler);			
+		Debug.Log("------------------------ ADDTOSERVE -----------------------");
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
+
+public class WHandlerImpl : WPresage.WHandler
+{
+	public void OnAdNotFoundHandler ()
+	{
+		Debug.Log("----------------------- onAdNotFoundHandler -----------------------");
+	}
+	
+	public void OnAdFoundHandler ()
+	{
+		Debug.Log("----------------------- onAdFoundHandler -----------------------");
+	}
+}
