@@ -25,6 +25,7 @@ public class Shader : Object {
 // Named properties (floats, colours, textures) kept as set; an unset float reads 0.
 public class Material : Object {
 	public Shader shader;
+	internal Renderer owner;
 	Dictionary<string, object> props = new Dictionary<string, object>();
 	public Material(Shader shader) { this.shader = shader; }
 	public Material(Material source) { shader = source.shader; name = source.name; props = new Dictionary<string, object>(source.props); }
@@ -39,8 +40,14 @@ public class Material : Object {
 public class Renderer : Component {
 	public bool enabled = true;
 	Material mat;
-	// A renderer always has a material; a blank one until one is set.
-	public Material material { get => mat ??= new Material((Shader)null); set => mat = value; }
+	// A renderer always has a material, its own: a copy (such as Instantiate's) gets a copy of it when read.
+	public Material material {
+		get {
+			if (mat == null || mat.owner != this) mat = new Material(mat ?? new Material((Shader)null)) { owner = this };
+			return mat;
+		}
+		set { mat = value; if (value != null) value.owner = this; }
+	}
 }
 
 public class MeshRenderer : Renderer { }
