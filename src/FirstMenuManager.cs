@@ -140,7 +140,7 @@ public class FirstMenuManager : MonoBehaviour {
 		// With no match, as on first launch when no competition is saved, the first competition is
 		// shown.
 		if (results == null) {
-			currentCompetition = json["result"]["challenges"]["result"][0]["fl"];
+			currentCompetition = json["result"]["challenges"]["result"][0]["fla"];
 			results = json["result"]["challenges"]["result"][0]["matches"].AsArray;
 		}
 

@@ -28,6 +28,7 @@ public static class Fresh {
 
 	// The game closed and opened again: statics as at launch, the same save folder and server.
 	public static void Restart() {
+		Settle();
 		if (launch == null) {
 			launch = new Dictionary<FieldInfo, object>();
 			foreach (Type t in typeof(Team).Assembly.GetTypes())
@@ -67,6 +68,21 @@ public static class Fresh {
 		int port = ((IPEndPoint)l.LocalEndpoint).Port;
 		l.Stop();
 		return port;
+	}
+
+	// What the game and the stand-ins log to standard output from now on (until the next Log).
+	public static StringWriter Log() {
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		return log;
+	}
+
+	// Runs frames until the flag downloads (threads that read the statics) have landed.
+	public static void Settle() {
+		for (int i = 0; i < 300 && ResourcesManager.pendingRequestCount() > 0; i++) {
+			System.Threading.Thread.Sleep(10);
+			Host.Frame();
+		}
 	}
 
 	// Runs typed commands as the example reads them.

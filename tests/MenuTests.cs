@@ -17,12 +17,6 @@ public class MenuTests {
 		public void OnStateSaved(bool success, int slot) { }
 	}
 
-	static StringWriter Log() {
-		StringWriter w = new StringWriter();
-		Console.SetOut(w);
-		return w;
-	}
-
 	static int Count(StringWriter log, string s) {
 		return log.ToString().Split(s).Length - 1;
 	}
@@ -30,14 +24,6 @@ public class MenuTests {
 	static void Is(string scene, params string[] commands) {
 		Fresh.Do(commands);
 		Assert.Equal(scene, PlayerLoop.scene);
-	}
-
-	// The game closed and opened again on the same save folder.
-	static void Restart() {
-		string host = URL.HOST;
-		foreach (Type t in typeof(Team).Assembly.GetTypes())
-			if (!t.ContainsGenericParameters && t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
-		Host.Start(host, Fresh.save);
 	}
 
 	static float Progress(string name) {
@@ -81,7 +67,7 @@ public class MenuTests {
 		Assert.NotNull(GameObject.Find("signin"));
 		Assert.Null(GameObject.Find("signout"));
 		for (int i = 1; i <= 5; i++) {
-			Restart();
+			Fresh.Restart();
 			Fresh.Do("wait 0.1");
 			Assert.Equal(i == 5, GooglePlayGamesManager.CONNECTED);
 		}
@@ -95,7 +81,7 @@ public class MenuTests {
 	public void PlayGamesShowsReportsTiersPostsScoreAndKeepsStatsInTheCloud() {
 		Fresh.Start();
 		Fresh.Do("wait 0.1");
-		StringWriter log = Log();
+		StringWriter log = Fresh.Log();
 		Fresh.Do("click achievements", "click leaderboard");
 		Assert.Contains("ShowAchievementsUI", log.ToString());
 		Assert.Contains("ShowLeaderboardUI YOUR_LEADERBOARD_ID_BEST_SCORE", log.ToString());
@@ -192,7 +178,7 @@ public class MenuTests {
 
 	[Fact]
 	public void AnalyticsGetScreensAndEventsAndPresageIsAsked() {
-		StringWriter log = Log();
+		StringWriter log = Fresh.Log();
 		Fresh.Start();
 		Fresh.Do("click achievements", "click arcade", "wait 0.1", "key Escape", "wait 0.1", "click stats", "wait 0.1");
 		string s = log.ToString();

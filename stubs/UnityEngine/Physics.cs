@@ -1,6 +1,7 @@
 // Stand-in for Unity's physics: box-shaped colliders, rigidbodies moved each fixed step, overlap
 // events (trigger and collision enter), raycasts and the mouse-down pick.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine {
 
@@ -72,7 +73,8 @@ public static class Physics {
 		List<Rigidbody> bodies = PlayerLoop.Active<Rigidbody>();
 		foreach (Rigidbody r in bodies)
 			if (!r.isKinematic) {
-				if (r.useGravity)
+				// A body kept in a solid contact since the last step rests on it: no fall.
+				if (r.useGravity && !touching.Any(p => (p.Item1.gameObject == r.gameObject || p.Item2.gameObject == r.gameObject) && !p.Item1.isTrigger && !p.Item2.isTrigger))
 					r.velocity.y -= 9.81f * dt;
 				r.transform.position += r.velocity * dt;
 			}
