@@ -89,7 +89,7 @@ public static class Host {
 		foreach (UILabel l in PlayerLoop.Active<UILabel>())
 			if (l.enabled) Console.WriteLine("label " + l.name + ": " + l.text.Replace("\n", " / ") + (l.alpha < 1 ? " (alpha " + l.alpha + ")" : ""));
 		foreach (UIPanel p in PlayerLoop.Active<UIPanel>())
-			Console.WriteLine("panel " + p.name + ": alpha " + p.alpha);
+			if (p.enabled) Console.WriteLine("panel " + p.name + ": alpha " + p.alpha);
 		foreach (UITexture t in PlayerLoop.Active<UITexture>())
 			if (t.enabled && t.mainTexture != null) Console.WriteLine("texture " + t.name + ": " + t.mainTexture.width + "x" + t.mainTexture.height);
 		foreach (string d in GUI.drawn)
