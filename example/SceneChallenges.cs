@@ -16,16 +16,6 @@ public static partial class Scenes {
 		return b;
 	}
 
-	// The back button and Android's back key, to the given scene.
-	static void ChBack(GameObject cam, GameObject root, string level) {
-		cam.AddComponent<OnBackPressed>().levelToLoad = level;
-		GameObject b = Build.Obj("back", root, -340, 200);
-		b.AddComponent<UISlicedSprite>();
-		b.AddComponent<BoxCollider>();
-		b.AddComponent<mBackButton>();
-		Build.Label("caption", b, "@menu_back");
-	}
-
 	static UIPanel ChPanel(string name, GameObject root, string text, out UILabel label) {
 		UIPanel p = Build.Panel(name, root, 0);
 		label = Build.Label(name + "Label", p.gameObject, text);
@@ -58,7 +48,7 @@ public static partial class Scenes {
 		FirstMenuManager m = c.AddComponent<FirstMenuManager>();
 		c.AddComponent<ResourcesManager>();
 		GameObject root = ChRoot();
-		ChBack(c, root, "Menu");
+		Back(c, root, "Menu");
 		m.splashscreen = Build.Obj("splashscreen", root).AddComponent<UITexture>();
 		m.errorPanel = ChPanel("errorPanel", root, "", out m.errorLabel);
 		UILabel l;
@@ -105,7 +95,7 @@ public static partial class Scenes {
 		m.jerseyShader = Shader.Find("Custom/Jersey");
 		m.jerseyMaterialSource = new Material(m.jerseyShader);
 		GameObject root = ChRoot();
-		ChBack(c, root, "FirstMenu");
+		Back(c, root, "FirstMenu");
 		m.splashscreen = Build.Obj("splashscreen", root).AddComponent<UITexture>();
 		m.splashscreen.alpha = 0;
 		m.errorPanel = ChPanel("errorPanel", root, "", out m.errorLabel);
@@ -148,7 +138,7 @@ public static partial class Scenes {
 		GameObject c = Build.MainCamera().gameObject;
 		PastChallenges p = c.AddComponent<PastChallenges>();
 		GameObject root = ChRoot();
-		ChBack(c, root, "FirstMenu");
+		Back(c, root, "FirstMenu");
 		Build.Label("title", root, "@challenge_past", 0, 210);
 		p.MenuParent = ChList(root);
 		p.menuItem = ChRow(true);
@@ -160,7 +150,7 @@ public static partial class Scenes {
 		c.AddComponent<ResourcesManager>();
 		t.jerseyMaterialSource = new Material(Shader.Find("Custom/Jersey"));
 		GameObject root = ChRoot();
-		ChBack(c, root, "FirstMenu");
+		Back(c, root, "FirstMenu");
 		Build.Label("title", root, "@challenge_best", 0, 210);
 		t.items = new ListItem[3];
 		for (int i = 0; i < 3; i++) {

@@ -21,6 +21,8 @@ public static partial class Scenes {
 		b.levelToLoad = back;
 		if (back == null) return;
 		GameObject button = Build.Obj("back", root);
+		button.AddComponent<UISlicedSprite>();
+		button.AddComponent<BoxCollider>();
 		button.AddComponent<mBackButton>();
 		Build.Label("text", button, "@menu_back");
 	}
