@@ -10,10 +10,6 @@ public static class Build {
 		return go;
 	}
 
-	public static T Add<T>(GameObject go) where T : Component {
-		return go.AddComponent<T>();
-	}
-
 	// The camera that the managers sit on (Camera.main).
 	public static Camera MainCamera(float x = 0, float y = 0, float z = -10) {
 		GameObject go = Obj("Main Camera", null, x, y, z);
@@ -40,18 +36,23 @@ public static class Build {
 		return panel;
 	}
 
-	public static UISlicedSprite Sprite(string name, GameObject parent, float alpha = 1) {
-		UISlicedSprite sprite = Obj(name, parent).AddComponent<UISlicedSprite>();
-		sprite.alpha = alpha;
-		return sprite;
+	public static UISlicedSprite Sprite(string name, GameObject parent) {
+		return Obj(name, parent).AddComponent<UISlicedSprite>();
 	}
 
-	// A button: NGUI sends OnClick to the tapped object, its MenuElement hands it to the manager.
-	public static MenuElement Button(string name, GameObject parent, string element, int index = 0) {
-		GameObject go = Obj(name, parent);
+	// What NGUI taps: a sprite with a collider, its caption (a label NAMEText, unless text is null)
+	// and the component that takes the OnClick.
+	public static T Tap<T>(string name, GameObject parent, string text, float x = 0, float y = 0) where T : Component {
+		GameObject go = Obj(name, parent, x, y);
 		go.AddComponent<UISlicedSprite>();
 		go.AddComponent<BoxCollider>();
-		MenuElement button = go.AddComponent<MenuElement>();
+		if (text != null) Label(name + "Text", go, text);
+		return go.AddComponent<T>();
+	}
+
+	// A button: its MenuElement hands the tap to the manager on the main camera.
+	public static MenuElement Button(string name, GameObject parent, string element, string text, float x = 0, float y = 0, int index = 0) {
+		MenuElement button = Tap<MenuElement>(name, parent, text, x, y);
 		button.element = element;
 		button.index = index;
 		return button;

@@ -9,14 +9,8 @@ public static partial class Scenes {
 		return root;
 	}
 
-	static MenuElement ChButton(string name, GameObject parent, string element, float x, float y, string caption, int index = 0) {
-		MenuElement b = Build.Button(name, parent, element, index);
-		b.transform.localPosition = new Vector3(x, y, 0);
-		if (caption != null) Build.Label("caption", b.gameObject, caption);
-		return b;
-	}
-
-	static UIPanel ChPanel(string name, GameObject root, string text, out UILabel label) {
+	// A panel, hidden, with its label NAMELabel.
+	static UIPanel TextPanel(string name, GameObject root, string text, out UILabel label) {
 		UIPanel p = Build.Panel(name, root, 0);
 		label = Build.Label(name + "Label", p.gameObject, text);
 		return p;
@@ -50,9 +44,9 @@ public static partial class Scenes {
 		GameObject root = ChRoot();
 		Back(c, root, "Menu");
 		m.splashscreen = Build.Obj("splashscreen", root).AddComponent<UITexture>();
-		m.errorPanel = ChPanel("errorPanel", root, "", out m.errorLabel);
+		m.errorPanel = TextPanel("errorPanel", root, "", out m.errorLabel);
 		UILabel l;
-		m.loadingPanel = ChPanel("loadingPanel", root, "@menu_loading", out l);
+		m.loadingPanel = TextPanel("loadingPanel", root, "@menu_loading", out l);
 		Build.Label("title", root, "@menu_challenges", 0, 210);
 		// The flag carousel: the center flag and two hidden jokers are made from the prefab.
 		m.flipContainer = Build.Obj("flipContainer", root, 0, 120);
@@ -68,8 +62,8 @@ public static partial class Scenes {
 		m.flag.AddComponent<MenuElement>();
 		m.flag.transform.localScale = new Vector3(96, 64, 1);
 		// The arrows: the objects named left and right also take a side flag's place when the keys turn it.
-		MenuElement left = ChButton("left", m.flipContainer, "left", -150, 0, null);
-		MenuElement right = ChButton("right", m.flipContainer, "right", 150, 0, null);
+		MenuElement left = Build.Button("left", m.flipContainer, "left", null, -150, 0);
+		MenuElement right = Build.Button("right", m.flipContainer, "right", null, 150, 0);
 		left.gameObject.AddComponent<UITexture>();
 		right.gameObject.AddComponent<UITexture>();
 		m.leftButton = left.GetComponent<UISlicedSprite>();
@@ -78,10 +72,10 @@ public static partial class Scenes {
 		m.MenuParent = ChList(root);
 		m.parent = m.MenuParent.transform;
 		m.menuItem = ChRow(false);
-		ChButton("facebook", root, "facebook", 300, -200, "@facebook");
-		ChButton("train", root, "train", 0, -200, "@menu_train");
-		GameObject best = ChButton("best", root, "best", -300, -200, null).gameObject;
-		GameObject past = ChButton("past", root, "past", -150, -200, null).gameObject;
+		Build.Button("facebook", root, "facebook", "@facebook", 300, -200);
+		Build.Button("train", root, "train", "@menu_train", 0, -200);
+		GameObject best = Build.Button("best", root, "best", null, -300, -200).gameObject;
+		GameObject past = Build.Button("past", root, "past", null, -150, -200).gameObject;
 		best.SetActive(false);
 		past.SetActive(false);
 		m.serviceButtons = new GameObject[] { best, past };
@@ -98,14 +92,14 @@ public static partial class Scenes {
 		Back(c, root, "FirstMenu");
 		m.splashscreen = Build.Obj("splashscreen", root).AddComponent<UITexture>();
 		m.splashscreen.alpha = 0;
-		m.errorPanel = ChPanel("errorPanel", root, "", out m.errorLabel);
+		m.errorPanel = TextPanel("errorPanel", root, "", out m.errorLabel);
 		UILabel l;
-		m.loadingPanel = ChPanel("loadingPanel", root, "@menu_loading", out l);
+		m.loadingPanel = TextPanel("loadingPanel", root, "@menu_loading", out l);
 		Build.Label("pick", root, "@challenge_pick", 0, 210);
 		// Each side (logo, name, score) bounces in from off screen; the logo picks the side.
 		for (int i = 0; i < 2; i++) {
 			GameObject side = Build.Obj(i == 0 ? "leftSide" : "rightSide", root, i == 0 ? -200 : 200, 40);
-			GameObject logo = ChButton("logo" + i, side, "logo", 0, 40, null, i).gameObject;
+			GameObject logo = Build.Button("logo" + i, side, "logo", null, 0, 40, i).gameObject;
 			logo.AddComponent<UITexture>();
 			logo.AddComponent<MeshRenderer>().enabled = false;
 			logo.transform.localScale = new Vector3(96, 64, 1);
@@ -125,10 +119,10 @@ public static partial class Scenes {
 		}
 		m.vs = Build.Sprite("vs", root).gameObject.AddComponent<ImageCrash>();
 		Build.Label("caption", m.vs.gameObject, "@challenge_vs");
-		m.buttonGo = ChButton("play", root, "play", 0, -150, "@menu_play").GetComponent<UISlicedSprite>();
-		ChButton("facebook", root, "facebook", 300, -150, "@facebook");
+		m.buttonGo = Build.Button("play", root, "play", "@menu_play", 0, -150).GetComponent<UISlicedSprite>();
+		Build.Button("facebook", root, "facebook", "@facebook", 300, -150);
 		// The ad banner: a tap opens the ad's link.
-		GameObject ad = ChButton("topmercato", root, "topmercato", 0, -210, null).gameObject;
+		GameObject ad = Build.Button("topmercato", root, "topmercato", null, 0, -210).gameObject;
 		m.ad = ad.AddComponent<AdDisplay>();
 		m.ad.title = Build.Label("adTitle", ad, "", -300, 0);
 		m.ad.content = Build.Label("adContent", ad, "", 0, 0);

@@ -11,14 +11,6 @@ public static partial class Scenes {
 		return go;
 	}
 
-	static T Tap<T>(string name, GameObject parent, string text) where T : Component {
-		GameObject go = Build.Obj(name, parent);
-		go.AddComponent<UISlicedSprite>();
-		go.AddComponent<BoxCollider>();
-		Build.Label(name + "Text", go, text);
-		return go.AddComponent<T>();
-	}
-
 	// A ball prefab of a given size: body, sphere, kick sounds, turned model, touch zone.
 	static GameObject Ball(string name, float scale) {
 		GameObject go = PlayerLoop.MakeTemplate(name);
@@ -196,22 +188,22 @@ public static partial class Scenes {
 		gm.newRecord = Build.Label("newRecord", pop, "@game_record").gameObject;
 		string[] levels = { "Game", "MainMenu", "FirstMenu" }, texts = { "@menu_play", "@menu_back", "@menu_challenges" }, taps = { "replay", "menu", "challenges" };
 		for (int i = 0; i < 3; i++) {
-			PopUpButtons b = Tap<PopUpButtons>(taps[i], pop, texts[i]);
+			PopUpButtons b = Build.Tap<PopUpButtons>(taps[i], pop, texts[i]);
 			b.level = levels[i];
 			b.loading = loading;
 		}
-		FacebookButton share = Tap<FacebookButton>("share", pop, "@facebook");
+		FacebookButton share = Build.Tap<FacebookButton>("share", pop, "@facebook");
 		share.loading = loading;
 		Build.Obj("shareIcon", pop).AddComponent<OnClickCallClick>().obj = share.gameObject;
 		gm.quitConfirmation = Build.Panel("QuitConfirmation", root, 0);
 		Build.Label("quitQuestion", gm.quitConfirmation.gameObject, "@game_quit");
-		PopUpButtons resume = Tap<PopUpButtons>("resume", gm.quitConfirmation.gameObject, "@game_resume");
+		PopUpButtons resume = Build.Tap<PopUpButtons>("resume", gm.quitConfirmation.gameObject, "@game_resume");
 		resume.level = "Resume";
-		PopUpButtons quit = Tap<PopUpButtons>("quit", gm.quitConfirmation.gameObject, "@game_leave");
+		PopUpButtons quit = Build.Tap<PopUpButtons>("quit", gm.quitConfirmation.gameObject, "@game_leave");
 		quit.level = "MainMenu";
 		quit.loading = loading;
-		Tap<mBackButton>("back", root, "@menu_back");
-		Tap<mHelpButton>("help", root, "?").customGuiStyle = new GUIStyle();
+		Build.Tap<mBackButton>("back", root, "@menu_back");
+		Build.Tap<mHelpButton>("help", root, "?").customGuiStyle = new GUIStyle();
 
 		// Small helpers the scene holds: debug label, goal text, a viewport camera over the goal.
 		Build.Obj("debug", root).AddComponent<MyDebug>().debugLabel = Build.Label("debugLabel", root, "");

@@ -7,30 +7,19 @@ public static partial class Scenes {
 	// only VeryFirstMenuManager knows train_play and arcade_play.
 	static GameObject MenuCamera(GameObject root, string back) {
 		GameObject cam = Build.MainCamera().gameObject;
-		UIPanel loading = Build.Panel("loading", root, 0);
-		Build.Label("text", loading.gameObject, "@menu_loading");
-		Build.Add<VeryFirstMenuManager>(cam).loading = loading;
+		UIPanel loading = TextPanel("loading", root, "@menu_loading", out _);
+		cam.AddComponent<VeryFirstMenuManager>().loading = loading;
 		Back(cam, root, back);
 		return cam;
 	}
 
 	// Escape (Android's back) quits when back is null, else loads back, as the back button does.
 	static void Back(GameObject cam, GameObject root, string back) {
-		OnBackPressed b = Build.Add<OnBackPressed>(cam);
+		OnBackPressed b = cam.AddComponent<OnBackPressed>();
 		b.shouldQuit = back == null;
 		b.levelToLoad = back;
 		if (back == null) return;
-		GameObject button = Build.Obj("back", root);
-		button.AddComponent<UISlicedSprite>();
-		button.AddComponent<BoxCollider>();
-		button.AddComponent<mBackButton>();
-		Build.Label("text", button, "@menu_back");
-	}
-
-	static GameObject Button(string element, GameObject root, string text) {
-		GameObject go = Build.Button(element, root, element).gameObject;
-		Build.Label("text", go, text);
-		return go;
+		Build.Tap<mBackButton>("back", root, "@menu_back");
 	}
 
 	// A lockable icon (Cup, Bonus): its threshold label, lit sprite and unlit sprite.
@@ -48,26 +37,26 @@ public static partial class Scenes {
 		// Android's UnitySendMessage (androidMessage) names this object; a typed send cannot give a space.
 		cam.name = "MainCamera";
 		foreach (string e in new[] { "train", "arcade", "challenges", "stats", "achievements", "leaderboard" })
-			Button(e, root, "@menu_" + e);
+			Build.Button(e, root, e, "@menu_" + e);
 		VeryFirstMenuManager m = cam.GetComponent<VeryFirstMenuManager>();
 		// Plain texts: Strings translates active labels once, and the manager hides one of these first.
-		m.signIn = Button("signin", root, "Sign in");
-		m.signOut = Button("signout", root, "Sign out");
+		m.signIn = Build.Button("signin", root, "signin", "Sign in").gameObject;
+		m.signOut = Build.Button("signout", root, "signout", "Sign out").gameObject;
 		// The services sit on the object Team keeps: GooglePlayGamesManager's instance (cloud saves)
 		// and the notification receiver outlive the menu. Each visit of the menu adds one more.
 		GameObject team = Build.Obj("Team");
-		Build.Add<Team>(team);
-		Build.Add<MyAnalytics>(team);
-		Build.Add<GooglePlayGamesManager>(team);
-		Build.Add<Stats>(team);
-		Build.Add<PushNotification>(team);
-		Build.Add<PresageScript>(team);
-		Build.Add<AndroidReceiver>(Build.Obj("AndroidReceiver", team));
+		team.AddComponent<Team>();
+		team.AddComponent<MyAnalytics>();
+		team.AddComponent<GooglePlayGamesManager>();
+		team.AddComponent<Stats>();
+		team.AddComponent<PushNotification>();
+		team.AddComponent<PresageScript>();
+		Build.Obj("AndroidReceiver", team).AddComponent<AndroidReceiver>();
 	}
 
 	static void SoloMenuScene() {
 		GameObject root = Build.UIRoot();
-		CupsManager m = Build.Add<CupsManager>(MenuCamera(root, "Menu"));
+		CupsManager m = MenuCamera(root, "Menu").AddComponent<CupsManager>();
 		m.cups = new Cup[4];
 		for (int i = 0; i < 4; i++) {
 			Cup c = Icon("cup" + (i + 1), root, i, out UILabel v, out UISlicedSprite s, out UISlicedSprite n).AddComponent<Cup>();
@@ -79,12 +68,12 @@ public static partial class Scenes {
 		m.progressBar = Build.Shaded("progressBar", root, "Custom/Progress").gameObject;
 		Build.Label("best", root, "@solo_best");
 		m.score = Build.Label("score", root, "");
-		Button("train_play", root, "@menu_play");
+		Build.Button("train_play", root, "train_play", "@menu_play");
 	}
 
 	static void ArcadeMenuScene() {
 		GameObject root = Build.UIRoot();
-		ArcadeMenuManager m = Build.Add<ArcadeMenuManager>(MenuCamera(root, "Menu"));
+		ArcadeMenuManager m = MenuCamera(root, "Menu").AddComponent<ArcadeMenuManager>();
 		// The bonuses that goals unlock, in the game's order (TargetAndBonusManager cases 6 to 9).
 		string[] names = { "Fire", "Ice", "Arcane", "Death" };
 		m.bonus = new Bonus[4];
@@ -101,13 +90,13 @@ public static partial class Scenes {
 		m.progressBar = Build.Shaded("progressBar", root, "Custom/Progress").gameObject;
 		Build.Label("goals", root, "@arcade_goals");
 		m.score = Build.Label("score", root, "");
-		Button("arcade_play", root, "@menu_play");
+		Build.Button("arcade_play", root, "arcade_play", "@menu_play");
 	}
 
 	static void StatsScene() {
 		GameObject root = Build.UIRoot();
 		GameObject cam = Build.MainCamera().gameObject;
-		StatsDisplay d = Build.Add<StatsDisplay>(cam);
+		StatsDisplay d = cam.AddComponent<StatsDisplay>();
 		Back(cam, root, "Menu");
 		string[] names = { "but", "miss", "poteau", "transversale", "lucarne", "ratio" };
 		ItemStat[] items = new ItemStat[6];

@@ -21,7 +21,6 @@ public class ChallengeTests {
 		Assert.True(Vector3.Distance(expected, t.position) < 1e-3f, expected + " != " + t.position);
 	}
 
-	// The standard output while the action runs (Debug.Log, the server's request lines).
 	// The challenge list, loaded and past its splash screen, its flags in.
 	static void List() {
 		Fresh.Do("load FirstMenu", "wait 1.1");
@@ -82,7 +81,7 @@ public class ChallengeTests {
 	}
 
 	static Microsoft.AspNetCore.Builder.WebApplication Serve(string without) {
-		JsonObject data = JsonNode.Parse(File.ReadAllText(Path.Combine(Fresh.Root(), "stubs", "GameServer", "data.json"))).AsObject();
+		JsonObject data = JsonNode.Parse(File.ReadAllText(Fresh.DataFile())).AsObject();
 		data.Remove(without);
 		string file = Path.GetTempFileName();
 		File.WriteAllText(file, data.ToJsonString());
@@ -193,7 +192,7 @@ public class ChallengeTests {
 	public void DeviceIsRegisteredAndANotificationOpensItsMatch() {
 		StringWriter log = Fresh.Log();
 		Fresh.Start();
-		for (int i = 0; i < 100 && !log.ToString().Contains("registerdevice did="); i++) Thread.Sleep(50);
+		Fresh.Until(() => log.ToString().Contains("registerdevice did="));
 		Assert.Contains("registerdevice did=registration-", log.ToString());
 		Fresh.Do("send AndroidReceiver onReceive {\"tn1\":\"Bears\",\"tn2\":\"Foxes\",\"team_id_1\":6,\"team_id_2\":5,\"sc1\":3,"
 			+ "\"sc2\":5,\"cid\":201,\"fl1\":\"bears\",\"fl2\":\"foxes\",\"select\":1,\"lt1\":0,\"lt2\":0}", "wait 0.1");

@@ -48,15 +48,11 @@ public class CoreTests {
 		Assert.Equal(3, Stats.getFavoriteTeam());
 	}
 
-	static void Until(System.Func<bool> done) {
-		for (int i = 0; i < 100 && !done(); i++) Thread.Sleep(50);
-	}
-
 	[Fact]
 	public void AdAndGoalsComeFromTheServer() {
 		Fresh.Start();
 		CustomAd.updateAd();
-		Until(() => CustomAd.TITLE.Length > 0);
+		Fresh.Until(() => CustomAd.TITLE.Length > 0);
 		Assert.Equal("Lions fan shop", CustomAd.TITLE);
 		Assert.StartsWith("http://127.0.0.1", CustomAd.AURL);
 		Assert.Contains("Lions", CustomAd.CONTENT);

@@ -52,14 +52,10 @@ public static class Fresh {
 	}
 
 	// The sample data: each server reads it afresh and changes it in memory only.
-	static string DataFile() {
-		return Path.Combine(Root(), "stubs", "GameServer", "data.json");
-	}
-
-	public static string Root() {
+	public static string DataFile() {
 		string dir = AppContext.BaseDirectory;
 		while (!File.Exists(Path.Combine(dir, "README.md"))) dir = Path.GetDirectoryName(dir);
-		return dir;
+		return Path.Combine(dir, "stubs", "GameServer", "data.json");
 	}
 
 	static int FreePort() {
@@ -75,6 +71,16 @@ public static class Fresh {
 		StringWriter log = new StringWriter();
 		Console.SetOut(log);
 		return log;
+	}
+
+	// How many times the log holds the text.
+	public static int Count(StringWriter log, string text) {
+		return log.ToString().Split(text).Length - 1;
+	}
+
+	// Waits up to 5 s for what another thread (a POST, the server) does.
+	public static void Until(Func<bool> done) {
+		for (int i = 0; i < 100 && !done(); i++) System.Threading.Thread.Sleep(50);
 	}
 
 	// Runs frames until the flag downloads (threads that read the statics) have landed.

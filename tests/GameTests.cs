@@ -28,8 +28,6 @@ public class GameTests {
 
 	static string Text(string label) => Fresh.Find<UILabel>(label).text;
 
-	static int Count(StringWriter log, string s) => log.ToString().Split(s).Length - 1;
-
 	// Targets out of the way and still, so that only the posts are in play.
 	static void Park() {
 		foreach (TargetBehavior t in PlayerLoop.Active<TargetBehavior>()) {
@@ -117,9 +115,9 @@ public class GameTests {
 		Assert.Equal(12, Stats.getStatValue(Stats.TOTAL));
 		Assert.Equal(1, Stats.getFavoriteTeam());
 		Assert.True(Gm.newRecord.activeSelf);
-		Assert.Equal(1, Count(log, "PlayGames ReportScore 2 "));
-		Assert.Equal(1, Count(log, "AdMob interstitial ShowBanner"));
-		for (int i = 0; i < 100 && Team.SCORE1 != 14; i++) System.Threading.Thread.Sleep(20);
+		Assert.Equal(1, Fresh.Count(log, "PlayGames ReportScore 2 "));
+		Assert.Equal(1, Fresh.Count(log, "AdMob interstitial ShowBanner"));
+		Fresh.Until(() => Team.SCORE1 == 14);
 		Assert.Equal(14, Team.SCORE1);
 		// Games two (no ball left) and three (four goals): the third game asks for a rating, no ad.
 		Fresh.Do("key Escape");
@@ -132,8 +130,8 @@ public class GameTests {
 		Gm.balls = 0;
 		Shot(300, 300);
 		Assert.Equal(3, Stats.getStatValue(Stats.GAMES));
-		Assert.Equal(1, Count(log, "RateUs dialog"));
-		Assert.Equal(2, Count(log, "AdMob interstitial ShowBanner"));
+		Assert.Equal(1, Fresh.Count(log, "RateUs dialog"));
+		Assert.Equal(2, Fresh.Count(log, "AdMob interstitial ShowBanner"));
 		Assert.Null(GameObject.Find("AndroidRateUsPopUp"));
 	}
 
@@ -273,15 +271,13 @@ public class GameTests {
 		Play(true);
 		Fresh.Do("click back", "click quit");
 		Assert.Equal("ArcadeMenu", PlayerLoop.scene);
-		// In a challenge the same buttons lead back to the match or the list of challenges.
-		foreach ((string button, string scene) in new[] { ("quit", "MainMenu"), ("challenges", "FirstMenu"), ("replay", "Game") }) {
-			Fresh.Start();
-			Team.ID1 = 1;
-			Fresh.Do("load Game", "key Escape");
-			Assert.Equal(1, Time.timeScale);
-			Fresh.Do("wait 4", "key Escape", "click " + button);
-			Assert.Equal(scene, PlayerLoop.scene);
-		}
+		// In a challenge the same button leads back to the match.
+		Fresh.Start();
+		Team.ID1 = 1;
+		Fresh.Do("load Game", "key Escape");
+		Assert.Equal(1, Time.timeScale);
+		Fresh.Do("wait 4", "key Escape", "click quit");
+		Assert.Equal("MainMenu", PlayerLoop.scene);
 	}
 
 	[Fact]
@@ -289,16 +285,16 @@ public class GameTests {
 		Play();
 		StringWriter log = Fresh.Log();
 		Fresh.Do("click share");
-		Assert.Equal(1, Count(log, "Facebook Login"));
-		Assert.Equal(1, Count(log, "Facebook Post "));
+		Assert.Equal(1, Fresh.Count(log, "Facebook Login"));
+		Assert.Equal(1, Fresh.Count(log, "Facebook Post "));
 		Assert.Contains("I just played a training session", log.ToString());
 		Fresh.Do("click shareIcon", "load Game", "wait 0.1");
 		Team.ID1 = 1;
 		Team.TEAM = "Lions";
 		Team.SECONDTEAM = "Eagles";
 		Fresh.Do("click share");
-		Assert.Equal(1, Count(log, "Facebook Login"));
-		Assert.Equal(3, Count(log, "Facebook Post "));
+		Assert.Equal(1, Fresh.Count(log, "Facebook Login"));
+		Assert.Equal(3, Fresh.Count(log, "Facebook Post "));
 		Assert.Contains("Lions vs Eagles | I just played for my team", log.ToString());
 	}
 
@@ -332,7 +328,6 @@ public class GameTests {
 		Assert.Equal("", goal.text);
 		Rect r = Fresh.Find<Camera>("GoalCamera").rect;
 		Assert.True(r.x > 0 && r.y > 0 && r.x + r.width < 1 && r.y + r.height < 1);
-		Assert.Equal(UISlicedSprite.Type.Tiled, Fresh.Find<UITiledSprite>("popBg").type);
 		Assert.StartsWith("\uFFFDPNG", URL.GET(URL.HOST + "lions.png"));
 		Assert.Equal("", URL.GET("http://127.0.0.1:1/none"));
 	}

@@ -17,10 +17,6 @@ public class MenuTests {
 		public void OnStateSaved(bool success, int slot) { }
 	}
 
-	static int Count(StringWriter log, string s) {
-		return log.ToString().Split(s).Length - 1;
-	}
-
 	static void Is(string scene, params string[] commands) {
 		Fresh.Do(commands);
 		Assert.Equal(scene, PlayerLoop.scene);
@@ -92,10 +88,10 @@ public class MenuTests {
 		Stats.setStat(Stats.TRANSVERSALE, 5);
 		Stats.setStat(Stats.POTEAU, 6);
 		GooglePlayGamesManager.postScore(42);
-		Assert.Equal(1, Count(log, "ID_100_GOALS"));
-		Assert.Equal(1, Count(log, "ID_250_GOALS"));
-		Assert.Equal(0, Count(log, "ID_1000_GOALS"));
-		Assert.Equal(1, Count(log, "ID_10_POSTS"));
+		Assert.Equal(1, Fresh.Count(log, "ID_100_GOALS"));
+		Assert.Equal(1, Fresh.Count(log, "ID_250_GOALS"));
+		Assert.Equal(0, Fresh.Count(log, "ID_1000_GOALS"));
+		Assert.Equal(1, Fresh.Count(log, "ID_10_POSTS"));
 		Assert.Contains("ReportScore 42 YOUR_LEADERBOARD_ID_BEST_SCORE", log.ToString());
 		// Saved to slot 0, also after the menu is left.
 		Fresh.Do("click train", "wait 0.1");
@@ -117,7 +113,7 @@ public class MenuTests {
 		Fresh.Do("click signout");
 		Stats.setStat(Stats.BUTS, 1000);
 		GooglePlayGamesManager.postScore(50);
-		Assert.Equal(0, Count(log, "ID_1000_GOALS") + Count(log, "ReportScore 50"));
+		Assert.Equal(0, Fresh.Count(log, "ID_1000_GOALS") + Fresh.Count(log, "ReportScore 50"));
 	}
 
 	[Fact]

@@ -1,7 +1,6 @@
 // Stands in for the Android native plug-in (events, Facebook, analytics, push, rating, AdMob):
 // plain, it logs what it receives and answers as a working device would.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -118,8 +117,7 @@ public class AndroidRateUsPopUp : EventDispatcher {
 		return go.AddComponent<AndroidRateUsPopUp>();
 	}
 
-	IEnumerator Start() {
-		yield return null;
+	void Start() {
 		dispatch("complete");
 		Destroy(gameObject);
 	}

@@ -58,19 +58,13 @@ namespace SimpleJSON {
 		}
 
 		public int Count {
-			get {
-				if (e.ValueKind == JsonValueKind.Array) return e.GetArrayLength();
-				int n = 0;
-				if (e.ValueKind == JsonValueKind.Object) foreach (JsonProperty p in e.EnumerateObject()) n++;
-				return n;
-			}
+			get { return e.ValueKind == JsonValueKind.Array ? e.GetArrayLength() : 0; }
 		}
 
-		// The elements of an array or the values of an object.
+		// The elements of an array.
 		public IEnumerable<JSONNode> Childs {
 			get {
 				if (e.ValueKind == JsonValueKind.Array) foreach (JsonElement c in e.EnumerateArray()) yield return new JSONNode(c);
-				if (e.ValueKind == JsonValueKind.Object) foreach (JsonProperty p in e.EnumerateObject()) yield return new JSONNode(p.Value);
 			}
 		}
 

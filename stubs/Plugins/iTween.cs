@@ -2,15 +2,12 @@
 // advanced by scaled time in Update. Tweens on one object run side by side.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 public class iTween : MonoBehaviour {
 	public enum EaseType { easeOutBounce }
 
 	enum Kind { Move, Rotate, Scale, Color }
-
-	static List<iTween> live = new List<iTween>();
 
 	Kind kind;
 	Vector3 from, to;
@@ -49,17 +46,14 @@ public class iTween : MonoBehaviour {
 		tw.bounce = h.Contains("easetype") && (EaseType)h["easetype"] == EaseType.easeOutBounce;
 		tw.onComplete = h["oncomplete"] as string;
 		tw.onCompleteTarget = h["oncompletetarget"] as GameObject ?? target;
-		live.Add(tw);
 	}
 
 	// Stops every running tween.
 	public static void Stop() {
-		foreach (iTween tw in live) {
-			if (tw == null) continue;
+		foreach (iTween tw in PlayerLoop.Active<iTween>()) {
 			tw.enabled = false;
 			Destroy(tw);
 		}
-		live.Clear();
 	}
 
 	// Puts the object at percent (0 to 1) of the length of the polyline through the points.
@@ -107,7 +101,6 @@ public class iTween : MonoBehaviour {
 		else if (kind == Kind.Scale) transform.localScale = v;
 		else if (renderer) renderer.material.color = Color.Lerp(fromColor, toColor, e);
 		if (p < 1f) return;
-		live.Remove(this);
 		enabled = false;
 		Destroy(this);
 		if (onComplete != null && onCompleteTarget != null) onCompleteTarget.SendMessage(onComplete);

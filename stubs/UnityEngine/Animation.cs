@@ -15,7 +15,7 @@ public class Animation : Behaviour, IEnumerable {
 	float end;
 	// The host gives the clips that the scene would hold.
 	public void AddClip(string name, float seconds) { states.Add(new AnimationState { name = name, length = seconds }); }
-	public AnimationState this[string name] => states.Find(s => s.name == name);
+	internal AnimationState this[string name] => states.Find(s => s.name == name);
 	public IEnumerator GetEnumerator() => states.GetEnumerator();
 	// Runs for the clip's length at its speed; a queued clip starts when the current one ends.
 	public void Play(string animation) { AnimationState s = this[animation]; if (s != null) end = Time.time + s.length / s.speed; }

@@ -6,8 +6,8 @@ namespace UnityEngine {
 	public static class Application {
 		static string data = AppContext.BaseDirectory.TrimEnd('/', '\\'), persistent;
 
-		// The folder holding Resources/; the program's own folder unless the host sets it.
-		public static string dataPath { get { return data; } set { data = value; } }
+		// The folder holding Resources/: the program's own folder.
+		public static string dataPath { get { return data; } }
 		// A writable folder the host sets; made if missing. Setting it reloads the PlayerPrefs.
 		public static string persistentDataPath {
 			get {

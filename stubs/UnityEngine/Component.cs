@@ -11,7 +11,6 @@ namespace UnityEngine {
 		public string tag { get { return go.tag; } set { go.tag = value; } }
 
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
 		public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
@@ -22,7 +21,6 @@ namespace UnityEngine {
 		public AudioSource audio { get { return go.audio; } }
 		public Animation animation { get { return go.animation; } }
 		public void SendMessage(string methodName) { go.Message(methodName, null); }
-		public void SendMessage(string methodName, object value) { go.Message(methodName, value); }
 
 		internal override void Kill() {
 			if (this is Transform) return;

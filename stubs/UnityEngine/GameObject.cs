@@ -10,7 +10,6 @@ namespace UnityEngine {
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
 		internal GameObject(string name, bool template) {
 			this.name = name;
@@ -23,7 +22,7 @@ namespace UnityEngine {
 
 		public Transform transform { get { return tr; } }
 		public bool activeSelf { get { return active; } }
-		public bool activeInHierarchy { get { return active && (tr.parent == null || tr.parent.gameObject.activeInHierarchy); } }
+		internal bool activeInHierarchy { get { return active && (tr.parent == null || tr.parent.gameObject.activeInHierarchy); } }
 		public void SetActive(bool value) {
 			bool was = active;
 			active = value;

@@ -25,12 +25,7 @@ namespace UnityEngine {
 
 		// Copies a GameObject (or a Component's GameObject) with its children; see CopyTree.
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
-			GameObject go = original is Component ? ((Component)original).gameObject : original as GameObject;
-			if (go == null) {
-				Object o = (Object)original.MemberwiseClone();
-				o.name = original.name + "(Clone)";
-				return o;
-			}
+			GameObject go = original is Component ? ((Component)original).gameObject : (GameObject)original;
 			Dictionary<object, object> map = CopyTree(go);
 			GameObject root = (GameObject)map[go];
 			root.name = go.name + "(Clone)";

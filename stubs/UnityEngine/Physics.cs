@@ -60,8 +60,6 @@ public class Rigidbody : Component {
 
 public class Collision {
 	public Collider collider;
-	public GameObject gameObject => collider.gameObject;
-	public Transform transform => collider.transform;
 	public Collision(Collider other) { collider = other; }
 }
 

@@ -5,7 +5,7 @@
 //                             (objects made during a builder get Awake once it returns, as a loaded scene)
 //   SetInput(mouse, button, keys)  input of the next frame: mouse and button stay, keys are down one frame
 //   Frame(seconds) / Run(seconds, fps)  run one frame / frames for that long
-//   MakeTemplate(name, parent)  a prefab: not in the scene, no messages, not found; Instantiate copies it
+//   MakeTemplate(name)        a prefab: not in the scene, no messages, not found; Instantiate copies it
 //   Active<T>()               components of type T on active scene objects, in creation order
 //   scene, quit               current scene name; whether Application.Quit was called
 //   Reset()                   forgets everything (objects, builders, time, input, coroutines, prefs cache)
@@ -57,11 +57,7 @@ namespace UnityEngine {
 			nextKeys = keys;
 		}
 
-		public static GameObject MakeTemplate(string name, GameObject parent = null) {
-			GameObject g = new GameObject(name, true);
-			if (parent != null) g.transform.SetParent(parent.transform);
-			return g;
-		}
+		public static GameObject MakeTemplate(string name) { return new GameObject(name, true); }
 
 		public static List<T> Active<T>() where T : class {
 			List<T> list = new List<T>();

@@ -13,9 +13,7 @@ public struct Vector2 {
 	public float magnitude => MathF.Sqrt(x * x + y * y);
 	public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
 	public static float Angle(Vector2 a, Vector2 b) => Vector3.Angle(a, b);
-	public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
 	public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-	public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
 	public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
 	public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
 	public override string ToString() => "(" + Vector3.F(x) + ", " + Vector3.F(y) + ")";
@@ -74,11 +72,10 @@ public struct Quaternion {
 	} }
 	static float Deg(float r) { float d = r * Mathf.Rad2Deg % 360f; if (d <= 0) d += 360f; return d >= 359.9999f ? 0 : d; }
 	// Rotation whose forward is the given direction and whose up leans toward up.
-	public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
-	public static Quaternion LookRotation(Vector3 forward, Vector3 up) {
+	public static Quaternion LookRotation(Vector3 forward) {
 		Vector3 f = forward.normalized;
 		if (f.magnitude == 0) return identity;
-		Vector3 r = Vector3.Cross(up, f).normalized;
+		Vector3 r = Vector3.Cross(Vector3.up, f).normalized;
 		if (r.magnitude == 0) r = Vector3.Cross(Math.Abs(f.x) < 0.9f ? Vector3.right : Vector3.up, f).normalized;
 		Vector3 u = Vector3.Cross(f, r);
 		// Quaternion from the basis columns r, u, f.
@@ -181,7 +178,6 @@ public struct Color32 {
 public struct Rect {
 	public float x, y, width, height;
 	public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-	public bool Contains(Vector2 p) => p.x >= x && p.x < x + width && p.y >= y && p.y < y + height;
 	public static bool operator ==(Rect p, Rect q) => p.x == q.x && p.y == q.y && p.width == q.width && p.height == q.height;
 	public static bool operator !=(Rect p, Rect q) => !(p == q);
 	public override bool Equals(object o) => o is Rect r && r == this;
@@ -206,7 +202,6 @@ public struct Bounds {
 	public Vector3 extents => size * 0.5f;
 	public Vector3 min => center - extents;
 	public Vector3 max => center + extents;
-	public bool Contains(Vector3 p) => p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
 	public bool Intersects(Bounds o) => min.x <= o.max.x && max.x >= o.min.x && min.y <= o.max.y && max.y >= o.min.y && min.z <= o.max.z && max.z >= o.min.z;
 	// distance: where the ray enters the box (negative when the origin is inside).
 	public bool IntersectRay(Ray ray, out float distance) {
@@ -227,11 +222,8 @@ public struct Bounds {
 
 public enum KeyCode { Escape, Space, LeftArrow, RightArrow }
 public enum ForceMode { Force, Impulse }
-public enum Space { World, Self }
+public enum Space { Self }
 public enum TextureFormat { RGB24, PVRTC_RGB2 }
-public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch,
-	English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian,
-	Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak,
-	Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, Unknown }
+public enum SystemLanguage { English, French }
 
 }
