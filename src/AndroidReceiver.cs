@@ -32,6 +32,8 @@ public class AndroidReceiver : MonoBehaviour {
 			Team.LTYPE1 = N["lt1"].AsInt;
         	Team.LTYPE2 = N["lt2"].AsInt;
 			
+			Team.COLOR1 = new System.Collections.ArrayList();
+			Team.COLOR2 = new System.Collections.ArrayList();
 			FirstMenuManager.setColors(Team.COLOR1,N["jc1"]);
         	FirstMenuManager.setColors(Team.COLOR2,N["jc2"]);
 			

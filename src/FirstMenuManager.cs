@@ -266,12 +266,12 @@ public class FirstMenuManager : MonoBehaviour {
 
 		if (Input.GetKeyDown(KeyCode.RightArrow)) {
 
-			Rotate(true);
+			RotateV2(true);
 
 
 		} else if (Input.GetKeyDown(KeyCode.LeftArrow)) {
 
-			Rotate(false);
+			RotateV2(false);
 
 
 		}

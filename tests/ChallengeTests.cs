@@ -17,10 +17,6 @@ public class ChallengeTests {
 		return Rows().Select(r => label(r).text).ToArray();
 	}
 
-	static void Near(Vector3 expected, Transform t) {
-		Assert.True(Vector3.Distance(expected, t.position) < 1e-3f, expected + " != " + t.position);
-	}
-
 	// The challenge list, loaded and past its splash screen, its flags in.
 	static void List() {
 		Fresh.Do("load FirstMenu", "wait 1.1");
@@ -71,13 +67,10 @@ public class ChallengeTests {
 		Assert.Equal("FOXES\n3", Rows()[0].label_1.text);
 		Fresh.Do("wait 0.2", "click right");
 		Assert.Equal("LIONS\n12", Rows()[0].label_1.text);
-		Transform center = GameObject.Find("center").transform, left = GameObject.Find("left").transform;
-		Transform jk2 = GameObject.Find("joker2").transform;
-		Fresh.Do("key RightArrow", "wait 1.1");
-		Near(GameObject.Find("centerPosition").transform.position, left);
-		Near(GameObject.Find("rightFlag").transform.position, center);
-		Near(GameObject.Find("leftFlag").transform.position, jk2);
-		Assert.Equal(new[] { "center", "right", "left" }, new[] { left.name, center.name, jk2.name });
+		Fresh.Do("wait 0.2", "key RightArrow", "wait 0.1");
+		Assert.Equal("FOXES\n3", Rows()[0].label_1.text);
+		Fresh.Do("wait 0.2", "key LeftArrow", "wait 0.1");
+		Assert.Equal("LIONS\n12", Rows()[0].label_1.text);
 	}
 
 	static Microsoft.AspNetCore.Builder.WebApplication Serve(string without) {
@@ -195,7 +188,7 @@ public class ChallengeTests {
 		Fresh.Until(() => log.ToString().Contains("registerdevice did="));
 		Assert.Contains("registerdevice did=registration-", log.ToString());
 		Fresh.Do("send AndroidReceiver onReceive {\"tn1\":\"Bears\",\"tn2\":\"Foxes\",\"team_id_1\":6,\"team_id_2\":5,\"sc1\":3,"
-			+ "\"sc2\":5,\"cid\":201,\"fl1\":\"bears\",\"fl2\":\"foxes\",\"select\":1,\"lt1\":0,\"lt2\":0}", "wait 0.1");
+			+ "\"sc2\":5,\"cid\":201,\"fl1\":\"bears\",\"fl2\":\"foxes\",\"select\":1,\"lt1\":0,\"lt2\":0,\"jc2\":\"112233\"}", "wait 0.1");
 		Assert.Equal("MainMenu", PlayerLoop.scene);
 		Assert.Equal("BEARS", Fresh.Find<UILabel>("team0").text);
 		Assert.Equal("5", Fresh.Find<UILabel>("score1").text);
@@ -206,6 +199,9 @@ public class ChallengeTests {
 		Assert.Equal(-1, Team.SELECT);
 		Assert.Equal(1f, Fresh.Find<UITexture>("logo1").alpha);
 		Assert.Equal(0.5f, Fresh.Find<UITexture>("logo0").alpha);
+		// A later notification's jersey colours replace the earlier ones.
+		Fresh.Do("send AndroidReceiver onReceive {\"tn1\":\"Bears\",\"tn2\":\"Lions\",\"fl2\":\"jersey\",\"lt2\":1,\"jc2\":\"778899DDEEFF\"}", "wait 0.1");
+		Assert.Equal(ResourcesManager.HexToColor("778899"), Fresh.Find<UITexture>("logo1").renderer.material.GetColor("_ColorA"));
 	}
 
 	[Fact]

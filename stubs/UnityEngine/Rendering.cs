@@ -32,6 +32,7 @@ public class Material : Object {
 	public void SetFloat(string name, float value) { props[name] = value; }
 	public float GetFloat(string name) => props.TryGetValue(name, out object v) ? (float)v : 0;
 	public void SetColor(string name, Color value) { props[name] = value; }
+	public Color GetColor(string name) => props.TryGetValue(name, out object v) ? (Color)v : default;
 	public void SetTexture(string name, Texture value) { props[name] = value; }
 	public Texture mainTexture { get => props.TryGetValue("_MainTex", out object v) ? (Texture)v : null; set => SetTexture("_MainTex", value); }
 	public Color color { get => props.TryGetValue("_Color", out object v) ? (Color)v : Color.white; set => SetColor("_Color", value); }
