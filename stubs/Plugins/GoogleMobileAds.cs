@@ -14,16 +14,14 @@ namespace GoogleMobileAds.Api {
 	}
 
 	public class AdRequest {
-		// Gathers the targeting, logged when built.
+		// The targeting has no ad server to go to here: it is dropped.
 		public class Builder {
-			string s = "AdRequest";
-			Builder add(string what) { s += ", " + what; return this; }
-			public Builder AddKeyword(string keyword) { return add("keyword " + keyword); }
-			public Builder SetGender(Gender gender) { return add("gender " + gender); }
-			public Builder SetBirthday(DateTime birthday) { return add("birthday " + birthday.ToString("yyyy-MM-dd")); }
-			public Builder TagForChildDirectedTreatment(bool tag) { return add("child directed " + tag); }
-			public Builder AddExtra(string key, string value) { return add(key + " " + value); }
-			public AdRequest Build() { Debug.Log(s); return new AdRequest(); }
+			public Builder AddKeyword(string keyword) { return this; }
+			public Builder SetGender(Gender gender) { return this; }
+			public Builder SetBirthday(DateTime birthday) { return this; }
+			public Builder TagForChildDirectedTreatment(bool tag) { return this; }
+			public Builder AddExtra(string key, string value) { return this; }
+			public AdRequest Build() { return new AdRequest(); }
 		}
 	}
 }

@@ -48,12 +48,12 @@ public class CapsuleCollider : Collider {
 	internal override Vector3 half => new Vector3(radius, Mathf.Max(height * 0.5f, radius), radius);
 }
 
+// Every body weighs 1 and falls unless it rests on a solid contact.
 public class Rigidbody : Component {
 	public Vector3 velocity;
-	public float mass = 1;
-	public bool isKinematic, useGravity = true;
+	public bool isKinematic;
 	public void AddForce(Vector3 force, ForceMode mode) {
-		velocity += mode == ForceMode.Impulse ? force / mass : force / mass * Time.fixedDeltaTime;
+		velocity += mode == ForceMode.Impulse ? force : force * Time.fixedDeltaTime;
 	}
 	public void AddRelativeForce(Vector3 force, ForceMode mode) { AddForce(transform.TransformDirection(force), mode); }
 }
@@ -72,7 +72,7 @@ public static class Physics {
 		foreach (Rigidbody r in bodies)
 			if (!r.isKinematic) {
 				// A body kept in a solid contact since the last step rests on it: no fall.
-				if (r.useGravity && !touching.Any(p => (p.Item1.gameObject == r.gameObject || p.Item2.gameObject == r.gameObject) && !p.Item1.isTrigger && !p.Item2.isTrigger))
+				if (!touching.Any(p => (p.Item1.gameObject == r.gameObject || p.Item2.gameObject == r.gameObject) && !p.Item1.isTrigger && !p.Item2.isTrigger))
 					r.velocity.y -= 9.81f * dt;
 				r.transform.position += r.velocity * dt;
 			}
