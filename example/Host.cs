@@ -37,12 +37,6 @@ public static class Host {
 		case "wait":
 			PlayerLoop.Run(F(w[1]), FPS);
 			break;
-		case "click":
-			GameObject go = GameObject.Find(w[1]);
-			if (go == null) Console.WriteLine("no active object named " + w[1]);
-			else go.SendMessage("OnClick");
-			Frame();
-			break;
 		case "key":
 			PlayerLoop.SetInput(Input.mousePosition, false, Enum.Parse<KeyCode>(w[1]));
 			Frame();
@@ -50,10 +44,12 @@ public static class Host {
 		case "swipe":
 			Swipe(F(w[1]), F(w[2]), F(w[3]), F(w[4]));
 			break;
+		case "click":
 		case "send":
-			GameObject to = GameObject.Find(w[1]);
-			if (to == null) Console.WriteLine("no active object named " + w[1]);
-			else to.SendMessage(w[2], w.Length > 3 ? w[3] : null);
+			GameObject go = GameObject.Find(w[1]);
+			if (go == null) Console.WriteLine("no active object named " + w[1]);
+			else if (w[0] == "click") go.SendMessage("OnClick");
+			else go.SendMessage(w[2], w.Length > 3 ? w[3] : null);
 			Frame();
 			break;
 		case "load":

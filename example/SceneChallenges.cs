@@ -61,13 +61,9 @@ public static partial class Scenes {
 		m.flag.AddComponent<BoxCollider>();
 		m.flag.AddComponent<MenuElement>();
 		m.flag.transform.localScale = new Vector3(96, 64, 1);
-		// The arrows: the objects named left and right also take a side flag's place when the keys turn it.
-		MenuElement left = Build.Button("left", m.flipContainer, "left", null, -150, 0);
-		MenuElement right = Build.Button("right", m.flipContainer, "right", null, 150, 0);
-		left.gameObject.AddComponent<UITexture>();
-		right.gameObject.AddComponent<UITexture>();
-		m.leftButton = left.GetComponent<UISlicedSprite>();
-		m.rightButton = right.GetComponent<UISlicedSprite>();
+		// The arrows that turn the carousel.
+		m.leftButton = Build.Button("left", m.flipContainer, "left", null, -150, 0).GetComponent<UISlicedSprite>();
+		m.rightButton = Build.Button("right", m.flipContainer, "right", null, 150, 0).GetComponent<UISlicedSprite>();
 		m.leftButton.alpha = m.rightButton.alpha = 0;
 		m.MenuParent = ChList(root);
 		m.parent = m.MenuParent.transform;
