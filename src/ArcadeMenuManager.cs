@@ -37,14 +37,14 @@ public class ArcadeMenuManager : MonoBehaviour {
 		// (100-80)/(150-80)*0.33 ≈ 0.42, target 0.47.
 		float value = -0.33f;
 		idx = 0;
-		while (idx < steps.Length && goalNb > steps[idx]) {
+		while (idx < steps.Length && goalNb >= steps[idx]) {
 			value += 0.33f;
 			idx ++;		
 		}
 		if (idx > 0 && idx < steps.Length )
 			value += ((float)(goalNb - steps[idx - 1]) / (float)(steps[idx] - steps[idx - 1])) * 0.33f;
 		// With no goals the value stays negative, target stays 0 and the bar never moves.
-		if (value > 0)
+		if (value >= 0)
 			target_val = value + 0.05f;
 
 	}

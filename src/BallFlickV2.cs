@@ -110,6 +110,7 @@ public class BallFlickV2 : MonoBehaviour
 			audio.clip = kicks[Random.Range(0, 2)];
 			audio.Play();
 			rigidbody.AddForce(t * 100.0f, ForceMode.Impulse);
+			flying = true;
 		}
 		else if (!flying)
 		{
@@ -238,12 +239,13 @@ public class BallFlickV2 : MonoBehaviour
 			Destroy(gameObject);
 		}
 
-		if (Input.GetMouseButtonDown(0))
+		// Once the ball is shot, taps no longer touch the swipe that curves it.
+		if (!flying && Input.GetMouseButtonDown(0))
 		{
 			OnTouchDown();
 		}
 
-		if (hasExited && Input.GetMouseButtonUp(0))
+		if (hasExited && !flying && Input.GetMouseButtonUp(0))
 		{
 			OnTouchUp();
 		}

@@ -24,6 +24,7 @@ public class FacebookButton: MonoBehaviour {
 	private GUIStyle style;
 	private GUIStyle style2;
 	private GUIStyle statusStyle;
+	private float focusTimeScale = 1.0f;
 	
 	/// <summary>
 	/// hasClicked lets OnAuth share right after a login started by this click.
@@ -69,9 +70,10 @@ public class FacebookButton: MonoBehaviour {
 	private void OnFocusChanged(CEvent e){
 		bool isGameFocused = (bool) e.data;
 		if(!isGameFocused){
+			focusTimeScale = Time.timeScale;
 			Time.timeScale = 0.0f;
 		}else{
-			Time.timeScale = 1.0f;
+			Time.timeScale = focusTimeScale;
 		}
 	}
 	private void OnUserDataLoadFailed() {

@@ -39,8 +39,8 @@ public class GameSoundManager : MonoBehaviour
 		{
 			setNextSound();
 			
-			// The int Range excludes the top, so the last clip in sounds is never chosen.
-			source.clip = sounds[Random.Range(0, sounds.Length - 1)];
+			// The int Range excludes the top, so Length lets every clip in sounds be chosen.
+			source.clip = sounds[Random.Range(0, sounds.Length)];
 			source.Play();
 		}
 		

@@ -47,7 +47,7 @@ public class GoalZone : MonoBehaviour
 	void	OnCollisionEnter(Collision col){
 		goal.OnEvent (key);
 
-		if (VeryFirstMenuManager.arcadeMode) {
+		if (VeryFirstMenuManager.arcadeMode && name == "Poteau") {
 			PoteauManager();
 		}
 	}

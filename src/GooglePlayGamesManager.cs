@@ -38,6 +38,7 @@ public class GooglePlayGamesManager : MonoBehaviour, OnStateLoadedListener
 			CONNECTED = true;
 		}
 		if(CONNECTED){
+			if(instance == null) instance = this;
 			getSave();
 		}
 
@@ -52,8 +53,8 @@ public class GooglePlayGamesManager : MonoBehaviour, OnStateLoadedListener
 			}
 		}
 		Debug.Log("hello");
-		// instance is set only on the start that attempts sign-in. The sign-in callback and
-		// setSave need it to reach the cloud save.
+		// instance is set on the start that attempts sign-in, or one that starts signed in with no
+		// live instance. The sign-in callback and setSave need it to reach the cloud save.
 		if(instance!=null || CONNECTED) return;
 		Debug.Log("HELLO 2");
 		instance = this;
@@ -75,6 +76,7 @@ public class GooglePlayGamesManager : MonoBehaviour, OnStateLoadedListener
 			Social.localUser.Authenticate((bool success) => {
 				if(success){
 					CONNECTED = true;
+					if(instance == null) instance = FindObjectOfType<GooglePlayGamesManager>();
 					if(instance != null)
 						instance.getSave();
 				}else{
@@ -283,7 +285,7 @@ public class GooglePlayGamesManager : MonoBehaviour, OnStateLoadedListener
 		((PlayGamesPlatform) Social.Active).UpdateState(slot, data, this);
 	}
 	/// <summary>
-	/// Ignored unless signed in and an instance registered in Start.
+	/// Ignored unless signed in and an instance registered in Start or by the sign-in.
 	/// </summary>
 	public static void setSave(string s){
 		if(CONNECTED && null != instance){

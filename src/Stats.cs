@@ -126,11 +126,10 @@ public class Stats : MonoBehaviour {
 		// Posts and crossbars feed one combined online value, so the other counter is added to
 		// both the old and new values.
 		if(key.Equals(POTEAU))
-			incTram = getItem (TRANSVERSALE).value;
+			incTram = (int)getStatValue(TRANSVERSALE);
 		if(key.Equals(TRANSVERSALE))
-			incTram = getItem (POTEAU).value;
-		if(Team.isGooglePlay()) GooglePlayGamesManager.setValue(key, stat.value+incTram, value+incTram);
-		// This null check comes after stat.value has already been read in the line above.
+			incTram = (int)getStatValue(POTEAU);
+		if(Team.isGooglePlay() && stat != null) GooglePlayGamesManager.setValue(key, stat.value+incTram, value+incTram);
 		if(stat != null) stat.value = value;
 		save();
 	}
@@ -140,10 +139,10 @@ public class Stats : MonoBehaviour {
 		Stat stat = getItem (key);
 		int incTram = 0;
 		if(key.Equals(POTEAU))
-			incTram = getItem (TRANSVERSALE).value;
+			incTram = (int)getStatValue(TRANSVERSALE);
 		if(key.Equals(TRANSVERSALE))
-			incTram = getItem (POTEAU).value;
-		if(Team.isGooglePlay()) GooglePlayGamesManager.setValue(key, stat.value+incTram, stat.value+inc+incTram);
+			incTram = (int)getStatValue(POTEAU);
+		if(Team.isGooglePlay() && stat != null) GooglePlayGamesManager.setValue(key, stat.value+incTram, stat.value+inc+incTram);
 		if(stat != null) stat.value += inc;
 		save();
 	}

@@ -56,12 +56,12 @@ public class TargetAndBonusManager : MonoBehaviour {
 		bg = GameObject.Find("arcadeEffect");
 		
 		if(VeryFirstMenuManager.arcadeMode){
-			CreateTarget();
-			currentBall = ball;
 			// Random.Range on ints excludes its max, so 6 draws cases 0 to 5 of
 			// generateRandomTarget; each bonus-up unlocks the next case, up to 9 with four
 			// unlocks.
 			unlockedTarget = 6 + ArcadeMenuManager.nbBonusUp; //On fixe le nombre de cibles disponibles
+			CreateTarget();
+			currentBall = ball;
 			displayGUI = true; //On demande à afficher le cadre jaune de bonus
 			bg.SetActive(true); //On l'active
 			lbl = bg.GetComponentInChildren<UILabel> ();
@@ -418,6 +418,12 @@ public class TargetAndBonusManager : MonoBehaviour {
 		//en imaginant que le joueur prend une target taille perso
 			case 1:
 			case 2:
+				// As for the keeper below: a newer ball size bonus with turns left is kept.
+				for(int i=0;i<bonusBuffer.Length;i++){
+					if((bonusBuffer[i].num == 1 || bonusBuffer[i].num == 2) && bonusBuffer[i].duration!=0){
+						return;
+					}
+				}
 				currentBall = ball; //la resetter a 0 en fin de duration
 				break;
 			case 3:

@@ -35,9 +35,7 @@ public class TargetBehavior : MonoBehaviour {
 	
 	void OnTriggerEnter(Collider other){
 		if(other.tag=="Ball"){
-			// Toggles rather than sets: a second ball entering before checkTarget reads it clears
-			// the hit again.
-			isTouched = !isTouched;
+			isTouched = true;
 		}
 	}
 	
@@ -127,7 +125,8 @@ public class TargetBehavior : MonoBehaviour {
 					transform.Translate(0.5f * Vector3.back * speedTarget* Time.deltaTime, Space.Self); //On scale Haut bas 50% par rapport au déplacement horizontal
 				}else if(transform.localPosition.x < poteauDroite && TopTouch){//va La target va vers la droite et a touché le poteau du haut
 					transform.Translate(Vector3.right * speedTarget * Time.deltaTime, Space.Self); //On continu a aller a droite
-					transform.Translate(0.5f * Vector3.forward * speedTarget * Time.deltaTime, Space.Self); //On rescale Haut bas 50% plus vite par rapport au déplacement horizontal
+					if(transform.localPosition.y > groundLimit)
+						transform.Translate(0.5f * Vector3.forward * speedTarget * Time.deltaTime, Space.Self); //On rescale Haut bas 50% plus vite par rapport au déplacement horizontal
 				}else{ //Dés que l'on touche le poteau droite
 					ToTheRight = !ToTheRight; //la target se deplace vers la gauche
 					TopTouch = false;//La target a encore jamais touchée le poteau du haut
@@ -138,7 +137,8 @@ public class TargetBehavior : MonoBehaviour {
 					transform.Translate(0.5f * Vector3.back * speedTarget* Time.deltaTime, Space.Self);
 				}else if(transform.localPosition.x > poteauGauche && TopTouch){ //La target a touché le poteau du Haut
 					transform.Translate(Vector3.left * speedTarget * Time.deltaTime, Space.Self);
-					transform.Translate(0.5f * Vector3.forward * speedTarget* Time.deltaTime, Space.Self);
+					if(transform.localPosition.y > groundLimit)
+						transform.Translate(0.5f * Vector3.forward * speedTarget* Time.deltaTime, Space.Self);
 				}else{ //Target touché le poteau gauche
 					ToTheRight = !ToTheRight; //Target va a droite
 					TopTouch = false; //Target n'est pas touché le poteau du haut
@@ -148,7 +148,7 @@ public class TargetBehavior : MonoBehaviour {
 	
 	/// <summary>
 	/// Right leg is flat then down the right post to groundLimit; left leg rises until TopTouch,
-	/// then falls, then climbs the left post to poteauHaut.
+	/// then falls no lower than groundLimit, then climbs the left post to poteauHaut.
 	/// </summary>
 	private void behavior4(){ //Target se déplacant vers la droite et ayant un cycle de mouvement qui monte en premier puis va vers le bas
 			
@@ -173,7 +173,8 @@ public class TargetBehavior : MonoBehaviour {
 					transform.Translate(0.5f * Vector3.back * speedTarget* Time.deltaTime, Space.Self); //Target va vers le bas au même rythme que le mouvement horizontal
 				}else if(transform.localPosition.x > poteauGauche && TopTouch){ 
 					transform.Translate(Vector3.left * speedTarget * Time.deltaTime, Space.Self);
-					transform.Translate(0.5f * Vector3.forward * speedTarget* Time.deltaTime, Space.Self);
+					if(transform.localPosition.y > groundLimit)
+						transform.Translate(0.5f * Vector3.forward * speedTarget* Time.deltaTime, Space.Self);
 				}else if(transform.localPosition.y < poteauHaut){ //Il y a plus de distance horizontal à faire on remonte a l'horizontal
 					transform.Translate(Vector3.back * speedTarget * Time.deltaTime);
 				}else{ //La target touche le poteau gauche

@@ -54,7 +54,13 @@ public class URL : MonoBehaviour {
 			//  Get the web request from the web.
 			WebResponse response = request.GetResponse();
 			Stream dataStream = response.GetResponseStream();
-			// Reads exactly ContentLength bytes as the server reports it.
+			// Reads exactly ContentLength bytes as the server reports it, or to the end when it reports none.
+			if(response.ContentLength < 0)
+			{
+				MemoryStream all = new MemoryStream();
+				dataStream.CopyTo(all);
+				return all.ToArray();
+			}
 			return new BinaryReader(dataStream).ReadBytes((int)response.ContentLength);
 		}
 		catch(WebException e)

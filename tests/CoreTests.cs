@@ -1,3 +1,7 @@
+using System.Net;
+using System.Text;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
 using UnityEngine;
 using Xunit;
 
@@ -24,6 +28,13 @@ public class CoreTests {
 		Assert.Equal(5, Stats.getStatValue(Stats.BUTS));
 		Assert.Equal(0, Stats.getStatValue(Stats.RECORD));
 		Assert.Equal(4, Stats.getFavoriteTeam());
+		// A save that holds no post or crossbar count: they are left out, the goals still saved.
+		PlayerPrefs.SetString(Stats.KEY, "buts|Buts|5|buts\n@");
+		Fresh.Restart();
+		Stats.incStat(Stats.POTEAU, 1);
+		Stats.setStat(Stats.TRANSVERSALE, 2);
+		Stats.incStat(Stats.BUTS, 1);
+		Assert.StartsWith("buts|Buts|6|buts\n@", PlayerPrefs.GetString(Stats.KEY));
 	}
 
 	[Fact]
@@ -47,6 +58,15 @@ public class CoreTests {
 		Team.SCORE2 = 9;
 		URL.POST(URL.HOST + "index.php/kickchallenge/updategoals", "cid=999&tea=1&goa=3");
 		Assert.Equal(new[] { 15, 9 }, new[] { Team.SCORE1, Team.SCORE2 });
+		// A flag sent in chunks, with no length, is read to its end.
+		string at = "http://127.0.0.1:" + Fresh.FreePort();
+		WebApplication chunks = WebApplication.Create();
+		chunks.Urls.Add(at);
+		chunks.MapGet("/{name}.png", async (HttpContext c) => { await c.Response.WriteAsync("PNG"); await c.Response.Body.FlushAsync(); await c.Response.WriteAsync("DATA"); });
+		chunks.StartAsync().Wait();
+		WebRequest.DefaultWebProxy = new WebProxy(at);
+		Assert.Equal("PNGDATA", Encoding.ASCII.GetString(URL.GETBYTE(URL.getUrlFromFlag("lions"))));
+		chunks.StopAsync().Wait();
 		Fresh.StopServer();
 		Assert.Equal("", URL.POST(URL.HOST + "index.php/kickchallenge/getad", "te1=&te2=&te3="));
 	}

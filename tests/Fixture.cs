@@ -58,7 +58,7 @@ public static class Fresh {
 		return Path.Combine(dir, "stubs", "GameServer", "data.json");
 	}
 
-	static int FreePort() {
+	public static int FreePort() {
 		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
 		l.Start();
 		int port = ((IPEndPoint)l.LocalEndpoint).Port;

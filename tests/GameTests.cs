@@ -3,6 +3,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -162,6 +163,18 @@ public class GameTests {
 		Assert.True(t == null);
 		Assert.Contains(GUI.drawn, d => d.StartsWith("DrawTexture ") && !d.StartsWith("DrawTexture null"));
 		Assert.NotNull(GameObject.Find("targetBoom(Clone)"));
+		// Behaviours 3 and 4, spawned at the top as the game spawns them, come down no lower than the ground limit.
+		foreach (int id in new[] { 3, 4 }) {
+			TargetBehavior b = (UnityEngine.Object.Instantiate(Tb.bigBallTarget, new Vector3(0, 4, 70), Quaternion.Euler(90, 0, 0)) as GameObject).GetComponent<TargetBehavior>();
+			Host.Frame();
+			typeof(TargetBehavior).GetField("behaviorID", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(b, id);
+			float low = 9;
+			for (int i = 0; i < 180; i++) {
+				Host.Frame();
+				low = Mathf.Min(low, b.transform.position.y);
+			}
+			Assert.InRange(low, b.groundLimit - 0.1f, b.groundLimit);
+		}
 	}
 
 	[Fact]
