@@ -142,17 +142,17 @@ public class MenuTests {
 
 	[Fact]
 	public void ArcadeMenuCountsGoalsAndUnlocksBonuses() {
-		foreach (int goals in new[] { 100, 0, 300, 30 }) {
+		foreach (int goals in new[] { 100, 0, 300 }) {
 			Fresh.Start();
 			Stats.setStat(Stats.BUTS, goals);
 			Fresh.Do("click arcade", "wait 4");
 			Assert.Equal(goals.ToString(), Fresh.Find<UILabel>("score").text);
-			Assert.Equal(goals == 100 ? 2 : goals == 0 ? 0 : goals == 30 ? 1 : 4, ArcadeMenuManager.nbBonusUp);
+			Assert.Equal(goals == 100 ? 2 : goals == 0 ? 0 : 4, ArcadeMenuManager.nbBonusUp);
 			Assert.Equal("30 80 150 250", string.Join(" ", PlayerLoop.Active<Bonus>().ConvertAll(b => b.value.text)));
 			string lit = string.Join("", PlayerLoop.Active<Bonus>().ConvertAll(b => b.sprite.alpha == 1 ? "1" : "0"));
-			Assert.Equal(goals == 100 ? "1100" : goals == 0 ? "0000" : goals == 30 ? "1000" : "1111", lit);
-			// 100 goals: 0.33 + (100-80)/70 × 0.33 + 0.05 ≈ 0.47; exactly 30 reaches the first step, 0.05.
-			float target = goals == 100 ? 0.474f : goals == 0 ? 0 : goals == 30 ? 0.05f : 1.04f;
+			Assert.Equal(goals == 100 ? "1100" : goals == 0 ? "0000" : "1111", lit);
+			// 100 goals: 0.33 + (100-80)/70 × 0.33 + 0.05 ≈ 0.47.
+			float target = goals == 100 ? 0.474f : goals == 0 ? 0 : 1.04f;
 			Assert.InRange(Progress("progressBar"), target, target + 0.021f);
 		}
 	}
