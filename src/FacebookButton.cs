@@ -18,8 +18,8 @@ public class FacebookButton: MonoBehaviour {
 	/// These flags are static, so a login in one scene skips the login on the next screen.
 	/// </summary>
 	private static bool IsUserInfoLoaded = false;
-	private static bool IsFrindsInfoLoaded = false;
-	private static bool IsAuntifivated = false;
+	private static bool IsFriendsInfoLoaded = false;
+	private static bool IsAuthenticated = false;
 	private string statusMessage = string.Empty;
 	private GUIStyle style;
 	private GUIStyle style2;
@@ -31,7 +31,7 @@ public class FacebookButton: MonoBehaviour {
 	/// </summary>
 	private void OnClick(){
 		hasClicked = true;
-		if(!IsAuntifivated){
+		if(!IsAuthenticated){
 			Singletone<SPFacebook>.instance.Login("email,publish_actions");
 		}else{
 			share();
@@ -99,7 +99,7 @@ public class FacebookButton: MonoBehaviour {
 			info.LoadProfileImage(FacebookProfileImageSize.square);
 		}
 		
-		IsFrindsInfoLoaded = true;
+		IsFriendsInfoLoaded = true;
 	}
 
 	private void OnInit() {
@@ -139,7 +139,7 @@ public class FacebookButton: MonoBehaviour {
 		if(hasClicked){
 			share();
 		}
-		IsAuntifivated = true;
+		IsAuthenticated = true;
 		
 		statusMessage = "user Login -> true";
 	}
@@ -176,7 +176,7 @@ public class FacebookButton: MonoBehaviour {
 	/// </summary>
 	private void LogOut() {
 		IsUserInfoLoaded = false;
-		IsAuntifivated = false;
+		IsAuthenticated = false;
 		Singletone<SPFacebook>.instance.Logout();
 	}
 	// Update is called once per frame

@@ -101,7 +101,7 @@ public class FirstMenuManager : MonoBehaviour {
 		errorPanel.alpha = 1f;
 	}
 	
-	private void loadCompetition(string idx) {
+	private void loadCompetition(string competition) {
 		
 		foreach(GameObject item in listItems) {
 			Destroy(item);
@@ -117,8 +117,8 @@ public class FirstMenuManager : MonoBehaviour {
 		
 		SimpleJSON.JSONArray results = null;
 
-		// The competition whose "fla" matches idx supplies the matches; with duplicates the last
-		// match wins.
+		// The competition whose "fla" matches the one asked for supplies the matches; with duplicates
+		// the last match wins.
 		SimpleJSON.JSONNode val = json["result"]["challenges"]["result"];
 
 		foreach(SimpleJSON.JSONNode entry in val.Childs) {
@@ -128,8 +128,8 @@ public class FirstMenuManager : MonoBehaviour {
 				flag = string.Empty;
 			}
 
-			if (flag.Equals(idx)) {
-				currentCompetition = idx;
+			if (flag.Equals(competition)) {
+				currentCompetition = competition;
 				results = entry["matches"].AsArray;
 			}
 			
@@ -442,8 +442,8 @@ public class FirstMenuManager : MonoBehaviour {
 
 	private void setClickName(GameObject obj) {
 
-		MenuElement yea = obj.GetComponent<MenuElement>();
-		yea.element = obj.name;
+		MenuElement menuElement = obj.GetComponent<MenuElement>();
+		menuElement.element = obj.name;
 
 	}
 

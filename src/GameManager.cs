@@ -233,15 +233,15 @@ public class GameManager : MonoBehaviour
 		
 		// Puts the keeper on the line from the goal towards the spawn, at the same distance from
 		// the goal as at start.
-		Vector3 oka = goal.GetComponent<Transform>().position + ((trueCurrentSpawn - goal.position).normalized * distance_goal_keeper);
-		oka.y = keeper.transform.position.y;
+		Vector3 keeperPosition = goal.GetComponent<Transform>().position + ((trueCurrentSpawn - goal.position).normalized * distance_goal_keeper);
+		keeperPosition.y = keeper.transform.position.y;
 
 		if (!GetComponent<EffectManager>().keeperIsFrozen)
 		{
 			keeper.transform.LookAt(keeperLookAt);
 			iTween.MoveTo(gameObject, trueCurrentSpawn + rel	, 2f);
 			
-			iTween.MoveTo(keeper, oka , 1f);
+			iTween.MoveTo(keeper, keeperPosition , 1f);
 			
 			iTween.RotateTo(gameObject, Quaternion.LookRotation(goal.position - (trueCurrentSpawn + rel)).eulerAngles + new Vector3(5, 0, 0), 2);
 		}

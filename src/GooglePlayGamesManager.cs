@@ -151,24 +151,24 @@ public class GooglePlayGamesManager : MonoBehaviour, OnStateLoadedListener
 		}
 		Debug.Log(type + " old value: "+oldvalue + " "+value);
 		string s_achievement = string.Empty;
-		int[] pallier = new int[1];
+		int[] tiers = new int[1];
 		int index_p = -1;
 		if(type.Equals(Stats.BUTS)){
 		      s_achievement = "achievement_@_goals";
-			pallier = ((int[])achievementsValues[Stats.BUTS]);
+			tiers = ((int[])achievementsValues[Stats.BUTS]);
 		}else if(type.Equals(Stats.GAMES)){
 			s_achievement = "achievement_@_sessions";
-			pallier = ((int[])achievementsValues[Stats.GAMES]);
+			tiers = ((int[])achievementsValues[Stats.GAMES]);
 		}else if(type.Equals(Stats.RECORD)){
 			Debug.Log ("record");
-			pallier = ((int[])achievementsValues[Stats.RECORD]);
-			Debug.Log(pallier.ToString());
+			tiers = ((int[])achievementsValues[Stats.RECORD]);
+			Debug.Log(tiers.ToString());
 			s_achievement = "achievement_best_streak_over_@";
 		}else if(type.Equals(Stats.TRANSVERSALE) || type.Equals(Stats.POTEAU)){
-			pallier = ((int[])achievementsValues[Stats.POTEAU]);
+			tiers = ((int[])achievementsValues[Stats.POTEAU]);
 			s_achievement = "achievement_@_posts";
 		}else if(type.Equals(Stats.LUCARNES)){
-			pallier = ((int[])achievementsValues[Stats.LUCARNES]);
+			tiers = ((int[])achievementsValues[Stats.LUCARNES]);
 			s_achievement = "achievement_@_top_corners";
 		}
 
@@ -177,20 +177,20 @@ public class GooglePlayGamesManager : MonoBehaviour, OnStateLoadedListener
 			int j = 0;
 			// j ends as the index of the highest tier reached, or -1 if none. Example: goals at
 			// 300 gives j = 1, which is the 250 tier.
-			while(j < pallier.Length && value >= pallier[j]){
+			while(j < tiers.Length && value >= tiers[j]){
 				j = j+1;
 			}
 			j--;
 			Debug.Log("idx found");
-			if(j >= 0 && j < pallier.Length){
+			if(j >= 0 && j < tiers.Length){
 				Debug.Log("idx ok");
 				bool isOk = false;
 				if(oldvalue == -1) {
 					Debug.Log("GETTING THE ACHIEVEMENTS");
 					for(int k=0;k<=j;k++){
-						string succ = s_achievement.Replace("@",pallier[k].ToString());
-						Debug.Log(succ);
-						setAchievement(succ);
+						string achievement = s_achievement.Replace("@",tiers[k].ToString());
+						Debug.Log(achievement);
+						setAchievement(achievement);
 					}
 					return;
 				}
@@ -199,14 +199,14 @@ public class GooglePlayGamesManager : MonoBehaviour, OnStateLoadedListener
 				if(j == 0) {
 					isOk = true;
 				}
-				if(!isOk && value >= pallier[j] && oldvalue <  pallier[j]){
+				if(!isOk && value >= tiers[j] && oldvalue <  tiers[j]){
 					isOk = true;
 				}
 				Debug.Log("ok? "+isOk);
 				if(isOk){
-					string succ = s_achievement.Replace("@",pallier[j].ToString());
-					Debug.Log(succ);
-					setAchievement(succ);
+					string achievement = s_achievement.Replace("@",tiers[j].ToString());
+					Debug.Log(achievement);
+					setAchievement(achievement);
 				}
 			}
 		}
@@ -219,7 +219,7 @@ public class GooglePlayGamesManager : MonoBehaviour, OnStateLoadedListener
 	/// </summary>
 	private static void setAchievement(string key){
 		if(CONNECTED)
-		Social.ReportProgress((string)achievements[key], 100.0f, (bool bbb)=>{
+		Social.ReportProgress((string)achievements[key], 100.0f, (bool success)=>{
 
 		});
 	}

@@ -14,7 +14,7 @@ public class KeeperController : MonoBehaviour
 
 	float				stupidSpeed = 0.5f;
 
-	float				here = 2.5f;
+	float				lowShotHeight = 2.5f;
 
 	public	float		keeperSpeed;
 
@@ -114,7 +114,7 @@ public class KeeperController : MonoBehaviour
 			
 			// A low shot (under 2.5) makes the keeper play faster and stay put, since v becomes
 			// zero.
-			bool	clear = (mag < here);
+			bool	clear = (mag < lowShotHeight);
 			
 			if (clear)
 			{

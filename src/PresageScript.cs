@@ -9,11 +9,11 @@ public class PresageScript : MonoBehaviour {
 		Debug.Log("----------------------- INIT -----------------------");		
 		WPresage.Start();
 		Debug.Log("----------------------- START -----------------------");		
-		WPresage.WHandler __handler = new WHandlerImpl();		
+		WPresage.WHandler handler = new WHandlerImpl();		
 		Debug.Log("----------------------- CREATE -----------------------");
-		Debug.Log("----------------------- " + __handler + "-----------------------");
+		Debug.Log("----------------------- " + handler + "-----------------------");
 		// Requests an interstitial; the handler only logs whether an ad was found.
-		WPresage.AdToServe("interstitial", __handler);			
+		WPresage.AdToServe("interstitial", handler);			
 		Debug.Log("------------------------ ADDTOSERVE -----------------------");
 	}
 	

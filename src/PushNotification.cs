@@ -17,7 +17,7 @@ public class PushNotification : MonoBehaviour {
 			{
 			
 				Singletone<GoogleCloudMessageService>.instance.addEventListener("cloud_message_service_registration_failed" , new EventHandlerFunction(OnRegFailed));
-				Singletone<GoogleCloudMessageService>.instance.addEventListener("cloud_message_service_registration_recived" , new EventHandlerFunction(OnRegstred));
+				Singletone<GoogleCloudMessageService>.instance.addEventListener("cloud_message_service_registration_recived" , new EventHandlerFunction(OnRegistered));
 			}
 		}
 	}
@@ -38,7 +38,7 @@ public class PushNotification : MonoBehaviour {
 
 	}
 
-	void OnRegstred()
+	void OnRegistered()
 	{
 		Debug.Log("android Register ID: " + Singletone<GoogleCloudMessageService>.instance.registrationId);
 		// The registration ID is sent to the game server together with the favourite-team
@@ -49,7 +49,7 @@ public class PushNotification : MonoBehaviour {
 		first = false;
 	}
 
-	void OnTokenReived(CEvent e)
+	void OnTokenReceived(CEvent e)
 	{
 		
 	}

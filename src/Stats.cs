@@ -122,14 +122,14 @@ public class Stats : MonoBehaviour {
 	public static void setStat(string key, int value)
 	{
 		Stat stat = getItem (key);
-		int incTram = 0;
+		int partnerValue = 0;
 		// Posts and crossbars feed one combined online value, so the other counter is added to
 		// both the old and new values.
 		if(key.Equals(POTEAU))
-			incTram = (int)getStatValue(TRANSVERSALE);
+			partnerValue = (int)getStatValue(TRANSVERSALE);
 		if(key.Equals(TRANSVERSALE))
-			incTram = (int)getStatValue(POTEAU);
-		if(Team.isGooglePlay() && stat != null) GooglePlayGamesManager.setValue(key, stat.value+incTram, value+incTram);
+			partnerValue = (int)getStatValue(POTEAU);
+		if(Team.isGooglePlay() && stat != null) GooglePlayGamesManager.setValue(key, stat.value+partnerValue, value+partnerValue);
 		if(stat != null) stat.value = value;
 		save();
 	}
@@ -137,12 +137,12 @@ public class Stats : MonoBehaviour {
 	public static void incStat(string key, int inc)
 	{
 		Stat stat = getItem (key);
-		int incTram = 0;
+		int partnerValue = 0;
 		if(key.Equals(POTEAU))
-			incTram = (int)getStatValue(TRANSVERSALE);
+			partnerValue = (int)getStatValue(TRANSVERSALE);
 		if(key.Equals(TRANSVERSALE))
-			incTram = (int)getStatValue(POTEAU);
-		if(Team.isGooglePlay() && stat != null) GooglePlayGamesManager.setValue(key, stat.value+incTram, stat.value+inc+incTram);
+			partnerValue = (int)getStatValue(POTEAU);
+		if(Team.isGooglePlay() && stat != null) GooglePlayGamesManager.setValue(key, stat.value+partnerValue, stat.value+inc+partnerValue);
 		if(stat != null) stat.value += inc;
 		save();
 	}

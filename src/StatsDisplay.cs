@@ -44,9 +44,9 @@ public class StatsDisplay : MonoBehaviour {
 		// Dragging any row moves the shared parent, so all rows scroll together.
 		item.GetComponentInChildren<UIDragObject>().target = MenuParent.transform;
 
-		ItemStat its = item.GetComponent<ItemStat>();
-		its.title.text = display;
-		its.value.text = value;	
+		ItemStat itemStat = item.GetComponent<ItemStat>();
+		itemStat.title.text = display;
+		itemStat.value.text = value;	
 	}
 
 	void addStat(Stats.Stat stat, int i)

@@ -90,11 +90,11 @@ public class TargetAndBonusManager : MonoBehaviour {
 			GUI.DrawTexture(new Rect(Screen.width/4,Screen.height/4,Screen.width/2,Screen.width/2),textureBonus);
 			// A coroutine starts on every OnGUI call while displayGUI holds; the first one to
 			// finish hides the frame about one second after it appeared.
-			StartCoroutine(DisapearGUIAfter());
+			StartCoroutine(DisappearGUIAfter());
 		}
 	}
 	
-	IEnumerator DisapearGUIAfter(){ //Cette flemme de passer une couleur pour disparaitre
+	IEnumerator DisappearGUIAfter(){ //Cette flemme de passer une couleur pour disparaitre
 		yield return new WaitForSeconds(1);
 		displayGUI = false;
 		bg.SetActive(false);
@@ -361,8 +361,8 @@ public class TargetAndBonusManager : MonoBehaviour {
 			
 			// Fire turns off every keeper capsule collider; case 7 of disableBonus turns them back
 			// on.
-			CapsuleCollider[] goaliCollider = GetComponent<GameManager>().keeper.GetComponentsInChildren<CapsuleCollider>();
-			foreach(CapsuleCollider collider in goaliCollider){
+			CapsuleCollider[] keeperColliders = GetComponent<GameManager>().keeper.GetComponentsInChildren<CapsuleCollider>();
+			foreach(CapsuleCollider collider in keeperColliders){
 				collider.enabled = false;
 			}
 			
@@ -455,8 +455,8 @@ public class TargetAndBonusManager : MonoBehaviour {
 			case 7: //Feu
 				GetComponent<EffectManager>().isOnFire = false;
 				
-				CapsuleCollider[] goaliCollider = GetComponent<GameManager>().keeper.GetComponentsInChildren<CapsuleCollider>();
-				foreach(CapsuleCollider collider in goaliCollider){
+				CapsuleCollider[] keeperColliders = GetComponent<GameManager>().keeper.GetComponentsInChildren<CapsuleCollider>();
+				foreach(CapsuleCollider collider in keeperColliders){
 					collider.enabled = true;
 				}
 				break;

@@ -30,7 +30,7 @@ public class TargetBehavior : MonoBehaviour {
 	void Start () {
 		// Int Random.Range excludes 4, giving 0 to 3, mapped to behaviours 1 to 4; a 0 would match
 		// no case in Update and leave the target still.
-		behaviorID = genereBehavior(Mathf.FloorToInt(Random.Range(0,4)));
+		behaviorID = generateBehavior(Mathf.FloorToInt(Random.Range(0,4)));
 	}
 	
 	void OnTriggerEnter(Collider other){
@@ -58,7 +58,7 @@ public class TargetBehavior : MonoBehaviour {
 		}
 	}
 	
-	private int genereBehavior(int rdm){//Fonction initialisant la cible choisi aléatoirement
+	private int generateBehavior(int rdm){//Fonction initialisant la cible choisi aléatoirement
 		switch(rdm){
 			case 0: return 1; //La target n'effectue que des mouvements horizontaux
 			case 1: return 2; //La target effectue pile / face ( Fait en bas si c'est pile(true), fait en haut si c'est face(false))

@@ -7,7 +7,7 @@ using UnityEngine;
     private bool displayHelp = false;
     private Texture2D bigKeeper,smallKeeper,bigBall,smallBall,Fire,Ice,Death,Arcane,TripleBallon,Bonus3Ball;
     private string language;
-    private float iconeSize;
+    private float iconSize;
     private GameObject bg;
     public GUIStyle customGuiStyle;
     private bool disableHelp = false;
@@ -81,43 +81,43 @@ using UnityEngine;
                 // fit down the screen.
                 if (Screen.height < (Screen.width))
                 {
-                    iconeSize = Screen.height / 5;
+                    iconSize = Screen.height / 5;
                 }
                 else
                 {
-                    iconeSize = Screen.width / 5;
+                    iconSize = Screen.width / 5;
                 }
 
                 bg.GetComponent<UIPanel>().enabled = true;
 
                 // Rows sit at 1/6 to 5/6 of the screen height; the left column holds keeper and
                 // ball sizes, the right column starts at half the width.
-                GUI.DrawTexture(new Rect(0, Screen.height / 6, iconeSize, iconeSize), smallKeeper);
-                GUI.DrawTexture(new Rect(0, 2 * Screen.height / 6, iconeSize, iconeSize), bigKeeper);
-                GUI.DrawTexture(new Rect(0, 3 * Screen.height / 6, iconeSize, iconeSize), smallBall);
-                GUI.DrawTexture(new Rect(0, 4 * Screen.height / 6, iconeSize, iconeSize), bigBall);
-                GUI.DrawTexture(new Rect(0, 5 * Screen.height / 6, iconeSize, iconeSize), Bonus3Ball);
+                GUI.DrawTexture(new Rect(0, Screen.height / 6, iconSize, iconSize), smallKeeper);
+                GUI.DrawTexture(new Rect(0, 2 * Screen.height / 6, iconSize, iconSize), bigKeeper);
+                GUI.DrawTexture(new Rect(0, 3 * Screen.height / 6, iconSize, iconSize), smallBall);
+                GUI.DrawTexture(new Rect(0, 4 * Screen.height / 6, iconSize, iconSize), bigBall);
+                GUI.DrawTexture(new Rect(0, 5 * Screen.height / 6, iconSize, iconSize), Bonus3Ball);
 
 
                 // Labels start right of their icon and are raised by a sixth of the icon size to
                 // line up with it.
-                GUI.Label(new Rect(iconeSize, Screen.height / 6 - iconeSize / 6, Screen.width / 3.5f, Screen.height / 6), Strings.getString("smallKeeper",language), customGuiStyle);
-                GUI.Label(new Rect(iconeSize, 2 * Screen.height / 6 - iconeSize / 6, Screen.width / 3.5f, Screen.height / 6), Strings.getString("bigKeeper",language), customGuiStyle);
-                GUI.Label(new Rect(iconeSize, 3 * Screen.height / 6 - iconeSize / 6, Screen.width / 3.5f, Screen.height / 6), Strings.getString("smallBall",language), customGuiStyle);
-                GUI.Label(new Rect(iconeSize, 4 * Screen.height / 6 - iconeSize / 6, Screen.width / 3.5f, Screen.height / 6), Strings.getString("bigBall",language), customGuiStyle);
-                GUI.Label(new Rect(iconeSize, 5 * Screen.height / 6 - iconeSize / 6, Screen.width / 3.5f, Screen.height / 6), Strings.getString("Bonus3Ball",language), customGuiStyle);
+                GUI.Label(new Rect(iconSize, Screen.height / 6 - iconSize / 6, Screen.width / 3.5f, Screen.height / 6), Strings.getString("smallKeeper",language), customGuiStyle);
+                GUI.Label(new Rect(iconSize, 2 * Screen.height / 6 - iconSize / 6, Screen.width / 3.5f, Screen.height / 6), Strings.getString("bigKeeper",language), customGuiStyle);
+                GUI.Label(new Rect(iconSize, 3 * Screen.height / 6 - iconSize / 6, Screen.width / 3.5f, Screen.height / 6), Strings.getString("smallBall",language), customGuiStyle);
+                GUI.Label(new Rect(iconSize, 4 * Screen.height / 6 - iconSize / 6, Screen.width / 3.5f, Screen.height / 6), Strings.getString("bigBall",language), customGuiStyle);
+                GUI.Label(new Rect(iconSize, 5 * Screen.height / 6 - iconSize / 6, Screen.width / 3.5f, Screen.height / 6), Strings.getString("Bonus3Ball",language), customGuiStyle);
 
-                GUI.DrawTexture(new Rect(Screen.width / 2, Screen.height / 6, iconeSize, iconeSize), TripleBallon);
-                GUI.DrawTexture(new Rect(Screen.width / 2, 2 * Screen.height / 6, iconeSize, iconeSize), Fire);
-                GUI.DrawTexture(new Rect(Screen.width / 2, 3 * Screen.height / 6, iconeSize, iconeSize), Ice);
-                GUI.DrawTexture(new Rect(Screen.width / 2, 4 * Screen.height / 6, iconeSize, iconeSize), Death);
-                GUI.DrawTexture(new Rect(Screen.width / 2, 5 * Screen.height / 6, iconeSize, iconeSize), Arcane);
+                GUI.DrawTexture(new Rect(Screen.width / 2, Screen.height / 6, iconSize, iconSize), TripleBallon);
+                GUI.DrawTexture(new Rect(Screen.width / 2, 2 * Screen.height / 6, iconSize, iconSize), Fire);
+                GUI.DrawTexture(new Rect(Screen.width / 2, 3 * Screen.height / 6, iconSize, iconSize), Ice);
+                GUI.DrawTexture(new Rect(Screen.width / 2, 4 * Screen.height / 6, iconSize, iconSize), Death);
+                GUI.DrawTexture(new Rect(Screen.width / 2, 5 * Screen.height / 6, iconSize, iconSize), Arcane);
 
-                GUI.Label(new Rect(Screen.width / 2 + iconeSize, Screen.height / 6 - iconeSize / 6, Screen.width / 3.5f, Screen.height / 6), Strings.getString("TripleBallon",language), customGuiStyle);
-                GUI.Label(new Rect(Screen.width / 2 + iconeSize, 2 * Screen.height / 6 - iconeSize / 6, Screen.width / 3.5f, Screen.height / 6), Strings.getString("Fire",language), customGuiStyle);
-                GUI.Label(new Rect(Screen.width / 2 + iconeSize, 3 * Screen.height / 6 - iconeSize / 6, Screen.width / 3.5f, Screen.height / 6), Strings.getString("Ice",language), customGuiStyle);
-                GUI.Label(new Rect(Screen.width / 2 + iconeSize, 4 * Screen.height / 6 - iconeSize / 6, Screen.width / 3.5f, Screen.height / 6), Strings.getString("Death",language), customGuiStyle);
-                GUI.Label(new Rect(Screen.width / 2 + iconeSize, 5 * Screen.height / 6 - iconeSize / 6, Screen.width / 3.5f, Screen.height / 6), Strings.getString("Arcane",language), customGuiStyle);
+                GUI.Label(new Rect(Screen.width / 2 + iconSize, Screen.height / 6 - iconSize / 6, Screen.width / 3.5f, Screen.height / 6), Strings.getString("TripleBallon",language), customGuiStyle);
+                GUI.Label(new Rect(Screen.width / 2 + iconSize, 2 * Screen.height / 6 - iconSize / 6, Screen.width / 3.5f, Screen.height / 6), Strings.getString("Fire",language), customGuiStyle);
+                GUI.Label(new Rect(Screen.width / 2 + iconSize, 3 * Screen.height / 6 - iconSize / 6, Screen.width / 3.5f, Screen.height / 6), Strings.getString("Ice",language), customGuiStyle);
+                GUI.Label(new Rect(Screen.width / 2 + iconSize, 4 * Screen.height / 6 - iconSize / 6, Screen.width / 3.5f, Screen.height / 6), Strings.getString("Death",language), customGuiStyle);
+                GUI.Label(new Rect(Screen.width / 2 + iconSize, 5 * Screen.height / 6 - iconSize / 6, Screen.width / 3.5f, Screen.height / 6), Strings.getString("Arcane",language), customGuiStyle);
             }
 		}
         else
