@@ -42,7 +42,7 @@ public class ArcadeMenuManager : MonoBehaviour {
 			idx ++;		
 		}
 		if (idx > 0 && idx < steps.Length )
-			value += ((float)(goalNb - steps[idx - 1]) / (float)(steps[idx] - steps[idx - 1])) * 0.33f;
+			value += (float)(goalNb - steps[idx - 1]) / (steps[idx] - steps[idx - 1]) * 0.33f;
 		// With no goals the value stays negative, target stays 0 and the bar never moves.
 		if (value >= 0)
 			target_val = value + 0.05f;

@@ -99,7 +99,7 @@ public class BallFlickV2 : MonoBehaviour
 
 			// Random.Range(int, int) excludes the upper bound, so ran is 0 or 1 and picks one of
 			// the two corners.
-			int ran = Mathf.FloorToInt(Random.Range(0,2));
+			int ran = Random.Range(0,2);
 			if (ran == 0)
 				v = lucarne1.transform.position - transform.position;
 			else

@@ -1,8 +1,6 @@
 using UnityEngine;
 
 public class DetectGoalCollision : MonoBehaviour {
-	public DetectGoalCollision(){}
-
 	/// <summary>
 	/// Any collision sets the flag, not only the ball; the lookup also checks this object itself.
 	/// </summary>

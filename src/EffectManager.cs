@@ -89,8 +89,8 @@ public class EffectManager : MonoBehaviour {
 	}
 	
 	public void freezeKeeper () {
-		iceExplosionParticle = Instantiate (iceExpo, GetComponent<GameManager>().keeper.transform.FindChild("animations").transform.position, Quaternion.identity) as GameObject;
-		iceBlockParticle = Instantiate (iceBlock, GetComponent<GameManager>().keeper.transform.FindChild("animations").transform.position, Quaternion.identity) as GameObject;
+		iceExplosionParticle = Instantiate (iceExpo, GetComponent<GameManager>().keeper.transform.FindChild("animations").position, Quaternion.identity) as GameObject;
+		iceBlockParticle = Instantiate (iceBlock, GetComponent<GameManager>().keeper.transform.FindChild("animations").position, Quaternion.identity) as GameObject;
 		iceBlockParticle.transform.parent = GetComponent<GameManager>().keeper.transform;
 		// The keeper's first child BoxCollider is off while frozen and unfreezeKeeper turns the
 		// same lookup back on.
@@ -104,9 +104,9 @@ public class EffectManager : MonoBehaviour {
 	public void killKeeper () {
 		// The explosion spawns 5 units above the keeper's animations child and the grave at its
 		// position.
-		Vector3 positionParticle = new Vector3(GetComponent<GameManager>().keeper.transform.FindChild("animations").transform.position.x,GetComponent<GameManager>().keeper.transform.FindChild("animations").transform.position.y + 5,GetComponent<GameManager>().keeper.transform.FindChild("animations").transform.position.z);
+		Vector3 positionParticle = new Vector3(GetComponent<GameManager>().keeper.transform.FindChild("animations").position.x,GetComponent<GameManager>().keeper.transform.FindChild("animations").position.y + 5,GetComponent<GameManager>().keeper.transform.FindChild("animations").position.z);
 		deathExplosionParticle = Instantiate (deathExplo, positionParticle, Quaternion.identity) as GameObject;
-		graveParticle = Instantiate(grave, GetComponent<GameManager>().keeper.transform.FindChild("animations").transform.position, Quaternion.identity) as GameObject;
+		graveParticle = Instantiate(grave, GetComponent<GameManager>().keeper.transform.FindChild("animations").position, Quaternion.identity) as GameObject;
 		GetComponent<GameManager>().keeper.transform.FindChild("animations").gameObject.SetActive(false);
 		keeperIsDead = true;
 		// Calls rezKeeper by name after bonusTimer seconds; renaming it leaves the keeper hidden.
@@ -116,7 +116,7 @@ public class EffectManager : MonoBehaviour {
 	public void rezKeeper () {
 		Destroy (graveParticle);
 		GetComponent<GameManager>().keeper.transform.FindChild("animations").gameObject.SetActive(true);
-		holyPopParticle = Instantiate (holyPop, GetComponent<GameManager>().keeper.transform.FindChild("animations").transform.position, Quaternion.identity) as GameObject;
+		holyPopParticle = Instantiate (holyPop, GetComponent<GameManager>().keeper.transform.FindChild("animations").position, Quaternion.identity) as GameObject;
 		keeperIsDead = false;
 	}
 	

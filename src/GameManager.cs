@@ -143,7 +143,7 @@ public class GameManager : MonoBehaviour
 				keeper.GetComponentInChildren<KeeperController>().getTouchedByBall = false;
 		} else if (balls > 0)
 		{
-			meBall = Instantiate(GetComponent<TargetAndBonusManager>().ball, GetComponent<GameManager>().currentSpawn + Vector3.up, Quaternion.Euler(Vector3.zero)) as GameObject;
+			meBall = Instantiate(GetComponent<TargetAndBonusManager>().ball, currentSpawn + Vector3.up, Quaternion.Euler(Vector3.zero)) as GameObject;
 			GetComponent<EffectManager>().displayBallArea();
 		}
 
@@ -233,7 +233,7 @@ public class GameManager : MonoBehaviour
 		
 		// Puts the keeper on the line from the goal towards the spawn, at the same distance from
 		// the goal as at start.
-		Vector3 keeperPosition = goal.GetComponent<Transform>().position + ((trueCurrentSpawn - goal.position).normalized * distance_goal_keeper);
+		Vector3 keeperPosition = goal.position + ((trueCurrentSpawn - goal.position).normalized * distance_goal_keeper);
 		keeperPosition.y = keeper.transform.position.y;
 
 		if (!GetComponent<EffectManager>().keeperIsFrozen)

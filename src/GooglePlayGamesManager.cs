@@ -152,23 +152,22 @@ public class GooglePlayGamesManager : MonoBehaviour, OnStateLoadedListener
 		Debug.Log(type + " old value: "+oldvalue + " "+value);
 		string s_achievement = string.Empty;
 		int[] tiers = new int[1];
-		int index_p = -1;
 		if(type.Equals(Stats.BUTS)){
 		      s_achievement = "achievement_@_goals";
-			tiers = ((int[])achievementsValues[Stats.BUTS]);
+			tiers = (int[])achievementsValues[Stats.BUTS];
 		}else if(type.Equals(Stats.GAMES)){
 			s_achievement = "achievement_@_sessions";
-			tiers = ((int[])achievementsValues[Stats.GAMES]);
+			tiers = (int[])achievementsValues[Stats.GAMES];
 		}else if(type.Equals(Stats.RECORD)){
 			Debug.Log ("record");
-			tiers = ((int[])achievementsValues[Stats.RECORD]);
+			tiers = (int[])achievementsValues[Stats.RECORD];
 			Debug.Log(tiers.ToString());
 			s_achievement = "achievement_best_streak_over_@";
 		}else if(type.Equals(Stats.TRANSVERSALE) || type.Equals(Stats.POTEAU)){
-			tiers = ((int[])achievementsValues[Stats.POTEAU]);
+			tiers = (int[])achievementsValues[Stats.POTEAU];
 			s_achievement = "achievement_@_posts";
 		}else if(type.Equals(Stats.LUCARNES)){
-			tiers = ((int[])achievementsValues[Stats.LUCARNES]);
+			tiers = (int[])achievementsValues[Stats.LUCARNES];
 			s_achievement = "achievement_@_top_corners";
 		}
 

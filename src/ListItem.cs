@@ -116,9 +116,6 @@ public class ListItem : MonoBehaviour {
 		if (date_label != null) {
 			date_label.text = date;
 		}
-		
-		Color color = new Color(0.9f, 0.9f, 0.9f);
-
 	}
 
 

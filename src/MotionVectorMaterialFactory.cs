@@ -10,14 +10,14 @@ public class MotionVectorMaterialFactory
     {
       // Unity's null test also catches a destroyed shader, so the lookup repeats; otherwise it is
       // cached.
-      if (!MotionVectorMaterialFactory.m_motionVectorShader)
-        MotionVectorMaterialFactory.m_motionVectorShader = Shader.Find("Hidden/Motion Vectors");
-      return MotionVectorMaterialFactory.m_motionVectorShader;
+      if (!m_motionVectorShader)
+        m_motionVectorShader = Shader.Find("Hidden/Motion Vectors");
+      return m_motionVectorShader;
     }
   }
 
   public static Material NewMaterial()
   {
-    return new Material(MotionVectorMaterialFactory.MotionVectorShader);
+    return new Material(MotionVectorShader);
   }
 }

@@ -24,12 +24,11 @@ public class PastChallenges : MonoBehaviour
 			item.team_id_2 = json["result"][i]["team_id_2"].AsInt;
 			item.score_1 = json["result"][i]["sc1"].AsInt;
 			item.score_2 = json["result"][i]["sc2"].AsInt;
-			item.tag_1 = (string)json["result"][i]["fl1"];
-			item.tag_2 = (string)json["result"][i]["fl2"];
-			string aux = (string)json["result"][i]["clo"];
+			item.tag_1 = json["result"][i]["fl1"];
+			item.tag_2 = json["result"][i]["fl2"];
 			// Parse throws on an unparseable "clo" value, which ends Start before the remaining
 			// rows are added.
-			DateTime date = System.DateTime.Parse(aux);
+			DateTime date = DateTime.Parse(json["result"][i]["clo"]);
 			// Month abbreviation over day, e.g. "Mar\n05"; invariant culture keeps English month
 			// names.
 			item.date = date.ToString("MMM\ndd", System.Globalization.CultureInfo.InvariantCulture);
@@ -44,7 +43,7 @@ public class PastChallenges : MonoBehaviour
 				item.setColor(0, grey);
 				item.setColor(1, green);
 			}
-		} // for
+		}
 	}
 	
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 
 public class Ragdoll : MonoBehaviour {
-	public Ragdoll(){}
-
 	/// <summary>
 	/// Bodies start kinematic so the animation drives the keeper; a trigger entered by a
 	/// Ball-tagged object hands every child body to physics.

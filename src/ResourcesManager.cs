@@ -157,7 +157,6 @@ public class ResourcesManager : MonoBehaviour {
 				{
 					foreach(UITexture toChange in currentTexture.texture)
 					{
-						Texture tmp = toChange.mainTexture;
 						toChange.mainTexture = tex;
 						toChange.MarkAsChanged();
 					}
@@ -165,7 +164,6 @@ public class ResourcesManager : MonoBehaviour {
 				else{
 					foreach(Material toChange in currentTexture.texture)
 					{
-						Texture tmp = toChange.mainTexture;
 						toChange.mainTexture = tex;
 					}
 				}
@@ -212,8 +210,6 @@ public class ResourcesManager : MonoBehaviour {
 	static void SavePicture(string url)
 	{
 		string path = mPath;
-		DirectoryInfo di = new DirectoryInfo(path);
-		FileInfo[] fi = di.GetFiles();
 		byte[] data = URL.GETBYTE(url);
 		Debug.Log ("Picture downloaded: "+url+": "+data.Length);
 		path += "/"+filenameFromPath(url);

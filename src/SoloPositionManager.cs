@@ -53,7 +53,7 @@ public class CupsManager : MonoBehaviour {
 		
 		Debug.Log(target_val_temp);
 		if(i >0 && i < steps.Length){
-			target_val_temp += (float)((best_score - steps[i-1])/(float)(steps[i] - steps[i-1])) * 0.33f;
+			target_val_temp += (best_score - steps[i-1])/(float)(steps[i] - steps[i-1]) * 0.33f;
 		}
 		// A best of 10 or less leaves the target at 0, so the bar never moves.
 		if(target_val_temp>0.0f){

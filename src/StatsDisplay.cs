@@ -28,7 +28,7 @@ public class StatsDisplay : MonoBehaviour {
 		ratio.value.text = percent(buts, (int)Stats.getStatValue(Stats.TOTAL));
 		lucarne.value.text = percent(Stats.getStatValue(Stats.LUCARNES), buts);
 		transversale.value.text = percent(Stats.getStatValue(Stats.TRANSVERSALE), buts);
-		but.value.text = ((int)Stats.getStatValue(Stats.BUTS)).ToString();
+		but.value.text = buts.ToString();
 		miss.value.text = ((int)(Stats.getStatValue(Stats.TOTAL) - Stats.getStatValue(Stats.BUTS))).ToString();
 		// The goal count is divided by the float total, so the ratio keeps its fraction: 3 goals
 		// out of 12 shots gives 0.25 × 360 = 90 degrees.
@@ -39,7 +39,7 @@ public class StatsDisplay : MonoBehaviour {
 	void addStat(string display, string value, int i)
 	{
 		float spacing = 0.08f;
-		GameObject item = (GameObject)Instantiate(menuItem, MenuParent.transform.position + (Vector3.up * (float)(-i) * spacing), transform.rotation);
+		GameObject item = (GameObject)Instantiate(menuItem, MenuParent.transform.position + (Vector3.up * -i * spacing), transform.rotation);
 		item.transform.parent = MenuParent.transform;
 		// Dragging any row moves the shared parent, so all rows scroll together.
 		item.GetComponentInChildren<UIDragObject>().target = MenuParent.transform;

@@ -41,7 +41,7 @@ public class Strings : MonoBehaviour {
     private static void load(string path)
 	{
         // Reads the "strings" resource; the path parameter is not used.
-        TextAsset asset = (TextAsset)Resources.Load("strings") as TextAsset;
+        TextAsset asset = Resources.Load("strings") as TextAsset;
 
         xml = new XmlDocument();
         xml.LoadXml(asset.text);

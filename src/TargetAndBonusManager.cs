@@ -106,7 +106,7 @@ public class TargetAndBonusManager : MonoBehaviour {
 	
 	void CreateTarget () { //Originellement public j'ai transform en private (il y a toujours une possibilité d'appel au CreateTarget par le targetManager.. pour Update evtl)
 	
-		generateRandomTarget(Mathf.FloorToInt(Random.Range(0, unlockedTarget))); //On lui assigne la cible à spawn
+		generateRandomTarget(Random.Range(0, unlockedTarget)); //On lui assigne la cible à spawn
 		
 		// Spawned rotated 90 degrees about X; TargetBehavior relies on this so local forward and
 		// back move the target down and up.

@@ -30,7 +30,7 @@ public class TargetBehavior : MonoBehaviour {
 	void Start () {
 		// Int Random.Range excludes 4, giving 0 to 3, mapped to behaviours 1 to 4; a 0 would match
 		// no case in Update and leave the target still.
-		behaviorID = generateBehavior(Mathf.FloorToInt(Random.Range(0,4)));
+		behaviorID = generateBehavior(Random.Range(0,4));
 	}
 	
 	void OnTriggerEnter(Collider other){

@@ -28,11 +28,10 @@ public class UISpawner : MonoBehaviour {
 	{
 		quads [0].renderer.material.SetTexture ("_MainTex", text);
 		quads [1].renderer.material.SetTexture ("_MainTex", text);
-		float ratio = (float)text.width / (float)text.height;
+		float ratio = (float)text.width / text.height;
 
 		float barspeed = 1.4f;
-		float scale = 1f;
-			scale = 0.5f;
+		float scale = 0.5f;
 
 		quads [0].transform.localScale = new Vector3 (scale * barspeed * ratio, 0.5f * barspeed, 1);
 		quads [1].transform.localScale = new Vector3 (scale * barspeed * ratio, 0.5f * barspeed, 1);

@@ -1,5 +1,4 @@
 using System;
-using System.Security.Cryptography;
 using System.Text;
 using System.IO;
 using System.Net;
@@ -11,10 +10,6 @@ using SimpleJSON;
 
 public class URL : MonoBehaviour {
 	public class Data{ public string url; public string data;};
-
-	public URL()
-	{
-	}
 
 	public static string HOST =  "https://game-api.example/";
 
@@ -45,7 +40,6 @@ public class URL : MonoBehaviour {
 		// Send the inital request
 		try
 		{
-			SymmetricAlgorithm symAlg = new AesCryptoServiceProvider();
 			ServicePointManager.ServerCertificateValidationCallback = ValidateServerCertificate;
             ServicePointManager.Expect100Continue = true;
             //  Create a web request object
@@ -76,7 +70,6 @@ public class URL : MonoBehaviour {
 		// Send the inital request
 		try
 		{
-			SymmetricAlgorithm symAlg = new AesCryptoServiceProvider();
             ServicePointManager.ServerCertificateValidationCallback = ValidateServerCertificate;
             ServicePointManager.Expect100Continue = true;
             //  Create a web request object
@@ -133,9 +126,9 @@ public class URL : MonoBehaviour {
 			}
 			else if(url.Contains("getad"))
 			{
-				CustomAd.TITLE = (string)node["tit"];
-				CustomAd.AURL = (string)node["url"];
-				CustomAd.CONTENT = (string)node["txt"];
+				CustomAd.TITLE = node["tit"];
+				CustomAd.AURL = node["url"];
+				CustomAd.CONTENT = node["txt"];
 			}
 		}
 	}
@@ -149,7 +142,6 @@ public class URL : MonoBehaviour {
 			// Every POST carries the OS, app version, API key and language after the caller's
 			// data.
 			postData += "&che="+"ok"+"&osy="+os+"&apv="+Team.VERSION+"&key="+Team.KEY+"&lan="+Team.LANGUAGE;
-			SymmetricAlgorithm symAlg = new AesCryptoServiceProvider();
             ServicePointManager.ServerCertificateValidationCallback = ValidateServerCertificate;
             ServicePointManager.Expect100Continue = true;
             //  Create a web request object

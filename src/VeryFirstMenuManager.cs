@@ -4,8 +4,8 @@ using GooglePlayGames.BasicApi;
 
 public class VeryFirstMenuManager : MonoBehaviour {
 	public UIPanel loading;
-	public UnityEngine.GameObject signOut;
-	public UnityEngine.GameObject signIn;
+	public GameObject signOut;
+	public GameObject signIn;
 
     /// <summary>
     /// Read by later scenes; only train, arcade and challenges set it.
@@ -42,7 +42,7 @@ void Start () {
 				GooglePlayGamesManager.ShowLeaderboard();
 			}
 			if(achievement){
-				GooglePlayGamesManager.ShowAchievements();;
+				GooglePlayGamesManager.ShowAchievements();
 			}
 			signIn.SetActive(false);
 			signOut.SetActive(true);

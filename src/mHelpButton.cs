@@ -79,7 +79,7 @@ using UnityEngine;
             {
                 // Icon size is a fifth of the shorter side, e.g. 800x480 gives 96, so five rows
                 // fit down the screen.
-                if (Screen.height < (Screen.width))
+                if (Screen.height < Screen.width)
                 {
                     iconSize = Screen.height / 5;
                 }
