@@ -5,8 +5,8 @@ public class ArcadeMenuManager : MonoBehaviour {
     public Bonus[] bonus;
 	private int goalNb;
 	/// <summary>
-	/// One threshold per bonus. The bonus array must not be longer than this, or line 95 overruns
-	/// it.
+	/// One threshold per bonus. The bonus array must not be longer than this, or the label loop in
+	/// Start overruns it.
 	/// </summary>
 	private int[] steps = { 30, 80, 150, 250};
 	private float mprogress;

@@ -62,7 +62,7 @@ public class MenuManager : MonoBehaviour {
 		int i = 0;
 		string[] COLORS = new string[]{"A","B","C"};
 		foreach (string myColor in colors){
-			if(i < 3){
+			if(i < COLORS.Length){
 				m.SetColor("_Color"+COLORS[i], ResourcesManager.HexToColor(myColor));
 			}
 			i++;
