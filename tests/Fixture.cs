@@ -47,6 +47,9 @@ public static class Fresh {
 	}
 
 	public static void StopServer() {
+		// A POST that the last frames started (a goal, the ad) is answered before the server goes:
+		// one cut off while connecting throws a SocketException past the game's catch, on its thread.
+		if (server != null) System.Threading.Thread.Sleep(100);
 		server?.StopAsync().Wait();
 		server = null;
 	}
@@ -68,9 +71,17 @@ public static class Fresh {
 
 	// What the game and the stand-ins log to standard output from now on (until the next Log).
 	public static StringWriter Log() {
-		StringWriter log = new StringWriter();
+		SharedLog log = new SharedLog();
 		Console.SetOut(log);
+		log.writer = Console.Out;
 		return log;
+	}
+
+	// Console.Out wraps the log in a writer that locks itself on each write; reading under the
+	// same lock keeps a thread that logs meanwhile (a POST, a download) from tearing the text.
+	class SharedLog : StringWriter {
+		public TextWriter writer;
+		public override string ToString() { lock (writer) return base.ToString(); }
 	}
 
 	// How many times the log holds the text.
