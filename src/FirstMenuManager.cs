@@ -52,7 +52,7 @@ public class FirstMenuManager : MonoBehaviour {
 	private int index;
 
 	
-	private Texture a,b;
+	private Texture oldJoker,oldJoker2;
 
 	private float lastClick;
 	private float clickDelay = 0.2f;
@@ -394,8 +394,8 @@ public class FirstMenuManager : MonoBehaviour {
 		
 		ResourcesManager.setTextureAsync(newItem.GetComponent<UITexture>(), URL.getUrlFromFlag(competitions[index] as string));
 		
-		a = null;
-		b = null;
+		oldJoker = null;
+		oldJoker2 = null;
 
 
 
@@ -416,11 +416,11 @@ public class FirstMenuManager : MonoBehaviour {
 	
 	private void destroyTextures() {
 
-		DestroyImmediate(a,true);
-		DestroyImmediate(b,true);
+		DestroyImmediate(oldJoker,true);
+		DestroyImmediate(oldJoker2,true);
 
-		a = null;
-		b = null;
+		oldJoker = null;
+		oldJoker2 = null;
 
 	}
 
@@ -430,10 +430,10 @@ public class FirstMenuManager : MonoBehaviour {
 		GameObject jk = GameObject.Find("joker");
 		GameObject jk2 = GameObject.Find("joker2");
 
-		// The current joker textures are kept in a and b before the new ones load, so
-		// destroyTextures can free them afterwards.
-		a = jk.GetComponent<UITexture>().mainTexture;
-		b = jk2.GetComponent<UITexture>().mainTexture;
+		// The current joker textures are kept in oldJoker and oldJoker2 before the new ones load,
+		// so destroyTextures can free them afterwards.
+		oldJoker = jk.GetComponent<UITexture>().mainTexture;
+		oldJoker2 = jk2.GetComponent<UITexture>().mainTexture;
 
 		ResourcesManager.setTextureAsync(GameObject.Find("joker").GetComponent<UITexture>(), URL.getUrlFromFlag(competitions[getIndex(index + offset)] as string));
 		ResourcesManager.setTextureAsync(GameObject.Find("joker2").GetComponent<UITexture>(), URL.getUrlFromFlag(competitions[getIndex(index - offset)] as string));

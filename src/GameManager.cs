@@ -34,10 +34,10 @@ public class GameManager : MonoBehaviour
 	
 	public Vector3			currentSpawn;
 	
-	Vector3					rel = new Vector3(0, 6.0f, 0);
-	float					dis = 7.0f;
+	Vector3					cameraOffset = new Vector3(0, 6.0f, 0);
+	float					cameraDistance = 7.0f;
 	
-	Transform[]				array;
+	Transform[]				spawnPoints;
 
 	float					pauseScale = 1.0f;
 	static	public	float	timeScale = 1.0f;
@@ -116,11 +116,11 @@ public class GameManager : MonoBehaviour
 	{
 		Vector3		trueCurrentSpawn;
 
-		// The camera sits dis units behind the spawn, on the side away from the goal, offset by
-		// diff.
-		trueCurrentSpawn = diff + currentSpawn + (currentSpawn - goal.position).normalized * dis;
-		iTween.MoveTo(gameObject, trueCurrentSpawn + rel, 2);
-		iTween.RotateTo(gameObject, Quaternion.LookRotation(goal.position - (trueCurrentSpawn + rel)).eulerAngles + new Vector3(5, 0, 0), 2);
+		// The camera sits cameraDistance units behind the spawn, on the side away from the goal,
+		// offset by diff.
+		trueCurrentSpawn = diff + currentSpawn + (currentSpawn - goal.position).normalized * cameraDistance;
+		iTween.MoveTo(gameObject, trueCurrentSpawn + cameraOffset, 2);
+		iTween.RotateTo(gameObject, Quaternion.LookRotation(goal.position - (trueCurrentSpawn + cameraOffset)).eulerAngles + new Vector3(5, 0, 0), 2);
 	}
 	
 	public	void	KO()
@@ -185,7 +185,7 @@ public class GameManager : MonoBehaviour
 
 		distance_goal_keeper = Vector3.Distance(goal.position, keeper.transform.position);
 		
-		array = path.GetComponentsInChildren<Transform>();
+		spawnPoints = path.GetComponentsInChildren<Transform>();
 
 		started = false;
 
@@ -222,10 +222,10 @@ public class GameManager : MonoBehaviour
 		pos++;
 		// Index 0 of GetComponentsInChildren is the path root itself, so it is skipped; points
 		// cycle through 1..Length-1.
-		currentSpawn = array[(pos % (array.Length - 1)) + 1].position;
+		currentSpawn = spawnPoints[(pos % (spawnPoints.Length - 1)) + 1].position;
 		Vector3 trueCurrentSpawn = currentSpawn;
 		
-		trueCurrentSpawn += (trueCurrentSpawn - goal.position).normalized * dis;
+		trueCurrentSpawn += (trueCurrentSpawn - goal.position).normalized * cameraDistance;
 		
 		Vector3 keeperLookAt = trueCurrentSpawn;
 		
@@ -239,11 +239,11 @@ public class GameManager : MonoBehaviour
 		if (!GetComponent<EffectManager>().keeperIsFrozen)
 		{
 			keeper.transform.LookAt(keeperLookAt);
-			iTween.MoveTo(gameObject, trueCurrentSpawn + rel	, 2f);
+			iTween.MoveTo(gameObject, trueCurrentSpawn + cameraOffset	, 2f);
 			
 			iTween.MoveTo(keeper, keeperPosition , 1f);
 			
-			iTween.RotateTo(gameObject, Quaternion.LookRotation(goal.position - (trueCurrentSpawn + rel)).eulerAngles + new Vector3(5, 0, 0), 2);
+			iTween.RotateTo(gameObject, Quaternion.LookRotation(goal.position - (trueCurrentSpawn + cameraOffset)).eulerAngles + new Vector3(5, 0, 0), 2);
 		}
 	}
 	
